@@ -17,6 +17,13 @@ namespace FenvoVel
         /// </summary>
         public static int CALIB_P_COEFF = 1000;
         public static int CALIB_A_COEFF = 10000;
+        public static float CURRENT_4MA = 4f;
+        public static float CURRENT_20MA = 20f;
+
+        public static class ControllerType
+        {
+            public const int SINGLE_CTRL = CtrlBoard.CTRL_BOX_NONE;
+        }
 
         public static class DebugEn
         {

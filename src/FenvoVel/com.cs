@@ -4,7 +4,6 @@ using System.IO.Ports;
 using System.Windows.Forms;
 using System.Threading;
 using System.Runtime.InteropServices;
-using ZentaNia;
 using System.Net.Sockets;
 
 namespace FenvoVel

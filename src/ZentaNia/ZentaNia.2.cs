@@ -7,7 +7,6 @@ using System.Globalization;
 using DevExpress.XtraEditors;
 using DevExpress.XtraBars;
 using DevExpress.Utils;
-using DevExpress.XtraPrinting;
 using Spire.Xls;
 
 namespace ZentaNia

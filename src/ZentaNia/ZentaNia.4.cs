@@ -3,7 +3,6 @@ using System.Data;
 using System.Windows.Forms;
 using System.IO;
 using DevExpress.XtraEditors;
-using DevExpress.XtraSplashScreen;
 using FenvoVel;
 using System.Media;
 using Spire.Xls;

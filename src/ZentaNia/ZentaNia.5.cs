@@ -4,10 +4,8 @@ using System.Data.SqlClient;
 using System.Diagnostics;
 using System.Windows.Forms;
 
-using FenvoVelm;
 using FenvoVel;
 using System.IO;
-using FenvoVel.DevUpgradeConfig;
 using DevExpress.XtraEditors;
 
 using System.Globalization;        // For DateTimeFormatInfo

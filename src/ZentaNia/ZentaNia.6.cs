@@ -1,7 +1,6 @@
 namespace ZentaNia
 {
    using DevExpress.XtraEditors;
-   using DevExpress.XtraEditors.Repository;
    using FluentFTP;
    using Microsoft.Win32;
    using NPOI.HSSF.Util;
@@ -36,18 +35,6 @@ namespace ZentaNia
         private static string mAppName = "ZentaNiaTest.exe";
         private static string mIniName = "config.ini";
         private static string mIniName_ = "config_.ini";
-
-        /// <summary>
-        /// Values combine by bitwise OR; the type is uint because Continus is 0x80000000, which
-        /// does not fit in an int.
-        /// </summary>
-        [Flags]
-        private enum ExecutionFlag : uint
-        {
-            System = 1,
-            Display = 2,
-            Continus = 2147483648
-        }
 
         public delegate void MessageBoxUserDelegate(int type, string msg);
         public delegate void UpdateStatusBarDelegate(int barType, string barStr);

@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+
+namespace FenvoVel
+{
+    /// <summary>
+    /// 文件名：Log.cs
+    /// 文件功能描述：运行日志，按天（LogType.Daily）写入程序目录下的 log\yyyy-MM-dd.log
+    /// </summary>
+    public class Log
+    {
+        private static readonly object mLock = new object();
+        private static LogType mLogType = LogType.Daily;
+        private static StreamWriter mWriter;
+        private static string mFileName;
+
+        public static string GetFileName(DateTime dt)
+        {
+            return AppDomain.CurrentDomain.BaseDirectory + "log\\" + dt.ToString("yyyy-MM-dd") + ".log";
+        }
+
+        public static void Write(string text, MsgType type)
+        {
+            Msg msg = new Msg(text, type);
+            lock (mLock)
+            {
+                try
+                {
+                    string fileName = GetFileName(msg.Datetime);
+                    if (mWriter == null || fileName != mFileName)
+                    {
+                        Dispose();
+                        Directory.CreateDirectory(Path.GetDirectoryName(fileName));
+                        mWriter = new StreamWriter(fileName, true);
+                        mFileName = fileName;
+                    }
+                    mWriter.Write(msg.ToString());
+                    mWriter.Flush();
+                }
+                catch
+                {
+                }
+            }
+        }
+
+        public static void Dispose()
+        {
+            lock (mLock)
+            {
+                if (mWriter != null)
+                {
+                    mWriter.Close();
+                    mWriter = null;
+                }
+            }
+        }
+    }
+}
