@@ -1,0 +1,7 @@
+#!/bin/bash
+# Builds everything and runs all tests under Mono, inside Xvfb (some tests open windows).
+set -e
+cd "$(dirname "$0")/.."
+dotnet build ZentaNia.slnx -v q -nologo
+export MONO_IOMAP=all
+xvfb-run -a -s "-screen 0 1400x900x24" mono tests/bin/Debug/net48/runner/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow "$@"
