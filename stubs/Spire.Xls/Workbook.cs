@@ -1,7 +1,83 @@
-// SKELETON - to be replaced
+// Stand-in for Spire.Xls Workbook (E-iceblue's commercial Excel library), built on NPOI XSSF (.xlsx).
+using System.IO;
+using NPOI.SS.UserModel;
+using NPOI.XSSF.UserModel;
+
 namespace Spire.Xls
 {
-    public class Workbook { public void LoadFromFile(string f){} public System.Collections.Generic.List<Worksheet> Worksheets; public void SaveToFile(string f){} public System.Drawing.Printing.PrintDocument PrintDocument; }
-    public class Worksheet { public CellRange[] Rows; public CellRange[] Columns; }
-    public class CellRange { public CellRange[] Rows; public CellRange[] Columns; public string Value; public CellRange MergeArea; public int Count; public bool HasFormula; public string EnvalutedValue; }
+    /// <summary>
+    /// An .xlsx workbook: load, the worksheets, save, and a PrintDocument for the first sheet.
+    /// </summary>
+    public class Workbook
+    {
+        private IWorkbook mBook = null;
+        private WorksheetsCollection mSheets = new WorksheetsCollection(new Worksheet[0]);
+        private SheetPrintDocument mPrintDoc = null;
+
+        public WorksheetsCollection Worksheets
+        {
+            get { return mSheets; }
+        }
+
+        public System.Drawing.Printing.PrintDocument PrintDocument
+        {
+            get
+            {
+                if (mPrintDoc == null)
+                {
+                    mPrintDoc = new SheetPrintDocument(mSheets[0]);
+                }
+                return mPrintDoc;
+            }
+        }
+
+        public void LoadFromFile(string fileName)
+        {
+            using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                mBook = new XSSFWorkbook(fs);
+            }
+
+            Worksheet[] sheets = new Worksheet[mBook.NumberOfSheets];
+            for (int i = 0; i < sheets.Length; i++)
+            {
+                sheets[i] = new Worksheet(mBook.GetSheetAt(i));
+            }
+            mSheets = new WorksheetsCollection(sheets);
+            mPrintDoc = null;
+        }
+
+        public void SaveToFile(string fileName)
+        {
+            //公式的缓存结果按当前的值重新计算后再保存
+            mBook.GetCreationHelper().CreateFormulaEvaluator().EvaluateAll();
+            using (FileStream fs = new FileStream(fileName, FileMode.Create, FileAccess.Write))
+            {
+                mBook.Write(fs, false);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The worksheets of a workbook, in file order.
+    /// </summary>
+    public class WorksheetsCollection
+    {
+        private Worksheet[] mSheets;
+
+        internal WorksheetsCollection(Worksheet[] sheets)
+        {
+            mSheets = sheets;
+        }
+
+        public int Count
+        {
+            get { return mSheets.Length; }
+        }
+
+        public Worksheet this[int index]
+        {
+            get { return mSheets[index]; }
+        }
+    }
 }
