@@ -14,11 +14,6 @@ namespace FenvoVel
         private static StreamWriter mWriter;
         private static string mFileName;
 
-        public static string GetFileName(DateTime dt)
-        {
-            return AppDomain.CurrentDomain.BaseDirectory + "log\\" + dt.ToString("yyyy-MM-dd") + ".log";
-        }
-
         public static void Write(string text, MsgType type)
         {
             Msg msg = new Msg(text, type);
@@ -26,11 +21,12 @@ namespace FenvoVel
             {
                 try
                 {
-                    string fileName = GetFileName(msg.Datetime);
+                    string logDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "log");
+                    string fileName = Path.Combine(logDir, msg.Datetime.ToString("yyyy-MM-dd") + ".log");
                     if (mWriter == null || fileName != mFileName)
                     {
                         Dispose();
-                        Directory.CreateDirectory(Path.GetDirectoryName(fileName));
+                        Directory.CreateDirectory(logDir);
                         mWriter = new StreamWriter(fileName, true);
                         mFileName = fileName;
                     }
