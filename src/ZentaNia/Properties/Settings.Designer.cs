@@ -225,5 +225,18 @@ namespace ZentaNia.Properties
                 this["PresDelay"] = value;
             }
         }
+
+        [UserScopedSetting, DebuggerNonUserCode, DefaultSettingValue("8")]
+        public int DeviceNum
+        {
+            get
+            {
+                return (int) this["DeviceNum"];
+            }
+            set
+            {
+                this["DeviceNum"] = value;
+            }
+        }
     }
 }
