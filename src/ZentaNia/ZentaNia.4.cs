@@ -227,7 +227,7 @@ namespace ZentaNia
                 // outside it resets the count to 0.
                 if (mWorkInfo.pressSteady && Common.CompareValue(dstPressure, chPress, PubData.presAllowDiff, PubData.CALIB_P_COEFF * 100))
                 {
-                    mWorkInfo.totalCnt++;
+                    mWorkInfo.pressures[mWorkInfo.totalCnt++] = chPress;
                     Log_AppendLog("稳定次数:" + mWorkInfo.totalCnt);
                     if (mWorkInfo.totalCnt >= PubData.Check.presCheckNum)
                     {
@@ -396,9 +396,8 @@ namespace ZentaNia
                     }
                     else
                     {
-                        // Averages pressures[0..totalCnt). totalCnt is reset to 0 whenever a set
-                        // point is sent, so this depends on pressures having been filled by code
-                        // outside this method.
+                        // Averages pressures[0..totalCnt), the steady readings SensorTrimWaitPress
+                        // collected at this set point.
                         float avgValue = Common.CalcAvageValue(mWorkInfo.pressures, mWorkInfo.totalCnt);
                         if (HartCmd131(PubData.DevUart.hart, mWorkInfo.longAddr[devIdx], avgValue))
                         {
