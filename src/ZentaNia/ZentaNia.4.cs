@@ -895,13 +895,15 @@ namespace ZentaNia
                 curRow["maxDiff"] = maxDiffValue.ToString(PubData.pressDotNum);
                 // Pass/fail uses only the largest error, rounded to 3 decimals, against
                 // deviation*16. Hysteresis is recorded but does not affect the result.
+                // Written here, like the errors above, so the results workbook saved right after
+                // holds it.
                 if (Math.Round(Math.Abs(maxResult), 3) <= PubData.Param.deviation * 16)
                 {
-                    UpdateDataTable(row, "result", "OK", false);
+                    curRow["result"] = "OK";
                 }
                 else
                 {
-                    UpdateDataTable(row, "result", "NG", false);
+                    curRow["result"] = "NG";
                 }
             }
         }

@@ -9,7 +9,10 @@ namespace Upgrade
     {
         static void Main(string[] args)
         {
-            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "upgrade-args.txt");
+            // The program starts it by a Windows path (folder\upgrade.exe); under Mono the folder
+            // is then found only with the '\' read as a separator.
+            string dir = Path.GetDirectoryName(typeof(Program).Assembly.Location.Replace('\\', '/'));
+            string file = Path.Combine(dir, "upgrade-args.txt");
             File.WriteAllLines(file, args);
         }
     }
