@@ -79,6 +79,16 @@ namespace Tests
             {
                 timer.Stop();
                 timer.Dispose();
+                // disposed here, while GDI+ is up: Mono would otherwise finalize these owned
+                // forms at exit and fail there. The project dialog is the main window's own.
+                Application.DoEvents();
+                foreach (Form form in seen)
+                {
+                    if (!(form is global::ZentaNia.Project) && !form.IsDisposed)
+                    {
+                        form.Dispose();
+                    }
+                }
             }
             return texts;
         }
@@ -177,6 +187,7 @@ namespace Tests
         {
             typeof(global::ZentaNia.ZentaNia).GetField("mTaskEnd", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Form, true);
             Form.Dispose();
+            Get<Form>("mObjProject").Dispose();
             Application.DoEvents();
         }
     }

@@ -78,6 +78,7 @@ namespace Tests
                 Assert.Equal("http://updates.example/pcTools/ZentaNiaTest/|ZentaNiaTest.exe|config.ini|config_.ini",
                     File.ReadAllText(dir + "upgrade-args.txt").Trim());
                 Assert.True(main.Form.IsDisposed);
+                main.Get<Form>("mObjProject").Dispose();
             }
             finally
             {

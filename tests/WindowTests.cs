@@ -109,6 +109,8 @@ namespace Tests
             Assert.Equal(5, PubData.deviceNum);
             device.ChangeControlsStatus(false);
             Assert.False(Ui.Get<GroupBox>(device, "devPresGroup").Enabled);
+            device.Dispose();
+            again.Dispose();
         }
 
         [Fact]
@@ -135,6 +137,8 @@ namespace Tests
             loaded.LoadData(dir);
             Assert.Equal("75", Ui.Get<TextBox>(loaded, "paramTestP4").Text);
             Assert.True(Ui.Get<CheckBox>(loaded, "param4mAtrim").Checked);
+            param.Dispose();
+            loaded.Dispose();
         }
 
         static Template NewTemplate(DataTable results)
@@ -162,6 +166,8 @@ namespace Tests
             Assert.Equal("ZN3051", Ui.Get<TextBox[]>(loaded, "templateItems")[0].Text);
             Assert.EndsWith("report_template.xlsx", Ui.Get<TextBox>(loaded, "templateFile").Text);
             Assert.False(loaded.ReportGenerate());
+            template.Dispose();
+            loaded.Dispose();
         }
 
         [Fact]
@@ -246,6 +252,7 @@ namespace Tests
             var texts = Ui.Dialogs(DialogResult.OK, () => Ui.Call(print, "printStart_Click", null, EventArgs.Empty));
             // printed, or (with no printer, as here) named among the failures
             Assert.True(texts.Single() == "打印完成。" || texts.Single().Contains("R1.xlsx"), texts.Single());
+            print.Dispose();
         }
 
         [Fact]
