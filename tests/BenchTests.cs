@@ -208,8 +208,9 @@ namespace Tests
             int presCheckNum = PubData.Check.presCheckNum;
             // one reading a point, the program's usual interval after each channel switch
             PubData.Check.presCheckNum = 1;
-            PubData.Check.currentInterval = 0;
-            PubData.Check.currentDelay = 0;
+            // fixed-current readings a second or more after the output was fixed
+            PubData.Check.currentInterval = 1;
+            PubData.Check.currentDelay = 2;
             string prj = Path.Combine(Application.StartupPath, "Project", "Default");
             string[] before = Directory.GetDirectories(prj);
             try
