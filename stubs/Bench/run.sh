@@ -30,8 +30,8 @@ cleanup()
 trap cleanup EXIT
 trap 'exit 1' INT TERM HUP
 
-# The solution holds the bench; its build makes the shim.
-dotnet build "$root/ZentaNia.slnx" -nologo -v q
+# The bench (its build makes the shim) is needed first; start.sh builds the rest.
+dotnet build "$root/stubs/Bench/Bench.csproj" -nologo -v q
 
 mkdir -p "$dir"
 i=$n
