@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -209,6 +210,51 @@ namespace Tests
             server.Join(5000);
             listener.Stop();
             Assert.Equal("", HttpUitls.Get(url + "ver"));
+        }
+    }
+
+    public class FtpTests
+    {
+        [Fact]
+        public void UploadFileArrivesInCalibration()
+        {
+            string home = Path.Combine(Path.GetTempPath(), "ftp-home-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(home, "Calibration"));
+            string local = Path.Combine(Path.GetTempPath(), "upload-" + Guid.NewGuid().ToString("N") + ".xlsx");
+            byte[] bytes = new byte[3000];
+            new Random().NextBytes(bytes);
+            File.WriteAllBytes(local, bytes);
+            Process server = Process.Start(new ProcessStartInfo("/usr/bin/python3",
+                "-m pyftpdlib -p 21 -u FTP_USER_PLACEHOLDER -P FTP_PASSWORD_PLACEHOLDER -d " + home + " -w") { UseShellExecute = false });
+            try
+            {
+                for (int i = 0; i < 50 && !Listening(21); i++)
+                {
+                    Thread.Sleep(100);
+                }
+                Ftp.UploadFile(local);
+                Assert.Equal(bytes, File.ReadAllBytes(Path.Combine(home, "Calibration", Path.GetFileName(local))));
+            }
+            finally
+            {
+                server.Kill();
+                server.WaitForExit();
+            }
+        }
+
+        private static bool Listening(int port)
+        {
+            try
+            {
+                using (new System.Net.Sockets.TcpClient("127.0.0.1", port))
+                {
+                    return true;
+                }
+            }
+            catch (System.Net.Sockets.SocketException)
+            {
+                return false;
+            }
         }
     }
 
