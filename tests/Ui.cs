@@ -186,6 +186,12 @@ namespace Tests
         public void Dispose()
         {
             typeof(global::ZentaNia.ZentaNia).GetField("mTaskEnd", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Form, true);
+            // A reader still in a read would post its status to a disposed window
+            foreach (string name in new[] { "mTaskThread", "mReadAmmeterThread", "mReadCPCThread" })
+            {
+                System.Threading.Thread t = Get<System.Threading.Thread>(name);
+                Ui.Wait(() => t == null || !t.IsAlive, 10000);
+            }
             Form.Dispose();
             Get<Form>("mObjProject").Dispose();
             Application.DoEvents();
