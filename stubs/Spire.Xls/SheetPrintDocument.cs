@@ -57,6 +57,8 @@ namespace Spire.Xls
         protected override void OnPrintPage(PrintPageEventArgs e)
         {
             base.OnPrintPage(e);
+            //Mono的打印Graphics按点(1/72英寸)绘制, 边距却以1/100英寸计: 换算后各列才落在边距内
+            e.Graphics.ScaleTransform(72f / 100f, 72f / 100f);
             Rectangle area = e.MarginBounds;
             if (mColX == null)
             {
