@@ -10,7 +10,6 @@ namespace FenvoVel
     public class Log
     {
         private static readonly object mLock = new object();
-        private static LogType mLogType = LogType.Daily;
         private static StreamWriter mWriter;
         private static string mFileName;
 

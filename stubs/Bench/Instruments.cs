@@ -137,10 +137,6 @@ namespace Bench
                     {
                         mSetpoint = 0;
                     }
-                    else if (u.StartsWith(":UNIT:PRES "))
-                    {
-                        mUnit = line.Substring(11).Trim();
-                    }
                     return null;
             }
         }
@@ -271,7 +267,7 @@ namespace Bench
             {
                 return 0;
             }
-            int n = b[1] == 0x0F ? 9 + b[6] : 8;
+            int n = 9 + b[6];
             if (len < n)
             {
                 return 0;
@@ -284,29 +280,15 @@ namespace Bench
             {
                 return n;
             }
-            if (b[1] != 0x0F)
+            int start = b[2] << 8 | b[3];
+            int qty = b[4] << 8 | b[5];
+            for (int i = 0; i < qty; i++)
             {
-                reply.AddRange(new byte[] { 1, (byte)(b[1] | 0x80), 1 });   // illegal function
+                Coils[start + i] = (b[7 + i / 8] & (1 << (i % 8))) != 0;
             }
-            else
+            for (int i = 0; i < 6; i++)
             {
-                int start = b[2] << 8 | b[3];
-                int qty = b[4] << 8 | b[5];
-                if (start + qty > Coils.Length || b[6] != (qty + 7) / 8)
-                {
-                    reply.AddRange(new byte[] { 1, 0x8F, 2 });   // illegal data address
-                }
-                else
-                {
-                    for (int i = 0; i < qty; i++)
-                    {
-                        Coils[start + i] = (b[7 + i / 8] & (1 << (i % 8))) != 0;
-                    }
-                    for (int i = 0; i < 6; i++)
-                    {
-                        reply.Add(b[i]);
-                    }
-                }
+                reply.Add(b[i]);
             }
             int crc = Crc(reply.ToArray(), reply.Count);
             reply.Add((byte)crc);

@@ -129,10 +129,6 @@ namespace Bench
         private double mErr20;
         private double mFixed;          // fixed current in mA, 0 = follows the pressure
         private int mChanges;           // configuration change counter
-        private byte[] mTag;
-        private byte[] mDesc;
-        private byte[] mDate;
-        private byte[] mMsg;
         private string mBoardSn;
         private string mSensorSn;
 
@@ -146,10 +142,6 @@ namespace Bench
             mGain = 1 + 0.0001 * (ch % 3);
             mErr4 = 0.002 * (ch % 2 == 0 ? 1 : -1);
             mErr20 = -0.002;
-            mTag = Pack("PT" + (ch + 1), 6);
-            mDesc = Pack("PRESSURE TRANSMITTER", 12);
-            mDate = new byte[] { 15, 1, 124 };
-            mMsg = Pack("BENCH CHANNEL " + (ch + 1), 24);
             mBoardSn = "BRD" + (240100001 + ch).ToString("D9");
             mSensorSn = "SNS" + (240200001 + ch).ToString("D9");
         }
@@ -309,12 +301,7 @@ namespace Bench
                     mUnit = q[0];
                     break;
                 case 18:
-                    Array.Copy(q, 0, mTag, 0, 6);
-                    Array.Copy(q, 6, mDesc, 0, 12);
-                    Array.Copy(q, 18, mDate, 0, 3);
-                    break;
                 case 17:
-                    Array.Copy(q, 0, mMsg, 0, 24);
                     break;
                 case 40:
                     mFixed = GetFloat(q, 0);
@@ -391,23 +378,6 @@ namespace Bench
         private static float GetFloat(byte[] b, int off)
         {
             return BitConverter.ToSingle(new byte[] { b[off + 3], b[off + 2], b[off + 1], b[off] }, 0);
-        }
-
-        /// <summary>
-        /// HART packed ASCII: four 6-bit characters in three bytes, space padded.
-        /// </summary>
-        private static byte[] Pack(string s, int n)
-        {
-            byte[] r = new byte[n];
-            s = s.ToUpperInvariant().PadRight(n / 3 * 4);
-            for (int j = 0, k = 0; j < n; j += 3, k += 4)
-            {
-                int v = (s[k] & 0x3F) << 18 | (s[k + 1] & 0x3F) << 12 | (s[k + 2] & 0x3F) << 6 | (s[k + 3] & 0x3F);
-                r[j] = (byte)(v >> 16);
-                r[j + 1] = (byte)(v >> 8);
-                r[j + 2] = (byte)v;
-            }
-            return r;
         }
     }
 }

@@ -7,10 +7,10 @@
  * reads the settings back, then fails with "Invalid argument", so a port with parity (HART's
  * odd parity) cannot be opened again once its speed is set.
  *
- * Loaded with LD_PRELOAD, this wraps ioctl: TIOCMGET, TIOCMSET, TIOCMBIS and TIOCMBIC that the
- * real ioctl refuses on a pseudo-terminal succeed, keeping the lines of each file descriptor
- * here. And it wraps tcsetattr: on a pseudo-terminal a refused setting with parity is made
- * again without it. Every other call goes to the real function unchanged.
+ * Loaded with LD_PRELOAD, this wraps ioctl: TIOCMGET and TIOCMSET that the real ioctl refuses
+ * on a pseudo-terminal succeed, keeping the lines of each file descriptor here. And it wraps
+ * tcsetattr: on a pseudo-terminal a refused setting with parity is made again without it.
+ * Every other call goes to the real function unchanged.
  */
 #define _GNU_SOURCE
 #include <dlfcn.h>
@@ -65,7 +65,7 @@ int ioctl(int fd, unsigned long request, ...)
     }
     result = real_ioctl(fd, request, arg);
     if (result != -1 || (errno != ENOTTY && errno != EINVAL)
-        || (request != TIOCMGET && request != TIOCMSET && request != TIOCMBIS && request != TIOCMBIC)
+        || (request != TIOCMGET && request != TIOCMSET)
         || fd < 0 || fd >= MAX_FDS || arg == NULL || !is_pty(fd))
     {
         return result;
@@ -82,17 +82,9 @@ int ioctl(int fd, unsigned long request, ...)
     {
         *bits = lines[fd];
     }
-    else if (request == TIOCMSET)
-    {
-        lines[fd] = *bits;
-    }
-    else if (request == TIOCMBIS)
-    {
-        lines[fd] |= *bits;
-    }
     else
     {
-        lines[fd] &= ~*bits;
+        lines[fd] = *bits;
     }
     errno = saved_errno;
     return 0;

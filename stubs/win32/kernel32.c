@@ -24,7 +24,6 @@ struct entry
     int key_found;
     size_t line_start;          /* the key's line ... */
     size_t line_end;            /* ... without its line break */
-    size_t line_next;           /* start of the following line */
     size_t value_start;         /* the value, trimmed and without enclosing quotes */
     size_t value_end;
 };
@@ -209,7 +208,6 @@ static void find_entry(const char *buf, size_t len, const char *section, const c
         e->key_found = 1;
         e->line_start = start;
         e->line_end = end;
-        e->line_next = pos;
         e->value_start = vs;
         e->value_end = ve;
         return;
@@ -272,7 +270,7 @@ int GetPrivateProfileString(const char *section, const char *key, const char *de
 /*
  * Sets key=value in [section] of the file: replaces the key's line, or adds the key at the end
  * of the section, or adds the section at the end of the file, making the file when missing.
- * A NULL value removes the key. New lines end as the file's lines do ("\r\n" for a new file).
+ * New lines end as the file's lines do ("\r\n" for a new file).
  * Returns nonzero on success. The DllImport declares a 64-bit (long) result.
  */
 long WritePrivateProfileString(const char *section, const char *key, const char *value,
@@ -298,24 +296,13 @@ long WritePrivateProfileString(const char *section, const char *key, const char 
     eol = (len == 0 || strstr(buf, "\r\n") != NULL) ? "\r\n" : "\n";
     missing_eol = len > 0 && buf[len - 1] != '\n';
 
-    if (!e.key_found && value == NULL)
-    {
-        ok = 1;
-    }
-    else if ((f = fopen(path, "wb")) != NULL)
+    if ((f = fopen(path, "wb")) != NULL)
     {
         if (e.key_found)
         {
             fwrite(buf, 1, e.line_start, f);
-            if (value != NULL)
-            {
-                fprintf(f, "%s=%s", key, value);
-                fwrite(buf + e.line_end, 1, len - e.line_end, f);
-            }
-            else
-            {
-                fwrite(buf + e.line_next, 1, len - e.line_next, f);
-            }
+            fprintf(f, "%s=%s", key, value);
+            fwrite(buf + e.line_end, 1, len - e.line_end, f);
         }
         else if (e.section_found)
         {
