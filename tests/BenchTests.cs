@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -8,6 +7,7 @@ using NPOI.XSSF.UserModel;
 using Xunit;
 using Program = ZentaNia.ZentaNia;
 using WorkInfo = ZentaNia.WorkInfo;
+using Const = ZentaNia.Const;
 
 namespace Tests
 {
@@ -66,7 +66,7 @@ namespace Tests
                 Assert.Equal(0f, p, 3);
 
                 // the transmitter on channel 1 drives the loop at a fixed 12 mA
-                Assert.True(CtrlBoard.SwitchDevChannel(PubData.DevUart.chCtrl, PubData.DevType.chCtrl, 0, 32));
+                Assert.True(CtrlBoard.SwitchDevChannel(PubData.DevUart.chCtrl, PubData.DevType.chCtrl, 0, Const.CHANNEL_TYPE_IIC));
                 Assert.True(Program.HartCmd40(PubData.DevUart.hart, Cmd0(), 12f));
                 Assert.True(Ammeter.InitConfig(PubData.DevUart.ammeter, meter));
                 Assert.Equal(12f, Current(), 1);
@@ -81,7 +81,7 @@ namespace Tests
                 bench.Use(PressureCtrl.PRE_GEN_CPC6050, 0);
                 Uart hart = PubData.DevUart.hart;
                 Assert.True(Ammeter.InitConfig(PubData.DevUart.ammeter, 0));
-                Assert.True(CtrlBoard.SwitchDevChannel(PubData.DevUart.chCtrl, PubData.DevType.chCtrl, 0, 32));
+                Assert.True(CtrlBoard.SwitchDevChannel(PubData.DevUart.chCtrl, PubData.DevType.chCtrl, 0, Const.CHANNEL_TYPE_IIC));
                 byte[] own = Cmd0();
                 Assert.Equal(PubData.MFR_ZENTANIA_ID, own[0]);
                 Assert.Equal(PubData.MFR_ZENTANIA_ID, Hart.mHartFrame.data[18]);
@@ -128,7 +128,7 @@ namespace Tests
                 Assert.Equal(PubData.HartUnit.UNIT_MPa, Pv(own) > 0 ? Hart.mHartFrame.data[0] : 0);
 
                 // the other channel: another maker, trimmed with 131/130 and the pressure
-                Assert.True(CtrlBoard.SwitchDevChannel(PubData.DevUart.chCtrl, PubData.DevType.chCtrl, 1, 32));
+                Assert.True(CtrlBoard.SwitchDevChannel(PubData.DevUart.chCtrl, PubData.DevType.chCtrl, 1, Const.CHANNEL_TYPE_IIC));
                 Assert.False(Program.HartCmd1(hart, own));
                 byte[] other = Cmd0();
                 Assert.NotEqual(PubData.MFR_ZENTANIA_ID, other[0]);
@@ -221,13 +221,13 @@ namespace Tests
                     Configure(main, bench, 2, true);
                     Ui.Click(main.Form, "barBtnScan_ItemClick");
                     WorkInfo work = main.Get<WorkInfo>("mWorkInfo");
-                    var texts = Ui.Dialogs(DialogResult.OK, () => Ui.Click(main.Form, "barOptStart_ItemClick"));
+                    Ui.Dialogs(DialogResult.OK, () => Ui.Click(main.Form, "barOptStart_ItemClick"));
                     Assert.Equal(1, work.curState);
 
-                    Assert.True(Ui.Wait(() => work.curTask == 6, 60000), "trims did not finish");
+                    Assert.True(Ui.Wait(() => work.curTask == Const.TASK_FCTY_TEST, 60000), "trims did not finish");
                     Ui.Click(main.Form, "barOptPause_ItemClick");
                     Assert.Equal(2, work.curState);
-                    int task = work.curTask, step = work.curTaskStep;
+                    int step = work.curTaskStep;
                     Ui.Wait(() => false, 1500);
                     Assert.Equal(step, work.curTaskStep);
                     Ui.Click(main.Form, "barOptStart_ItemClick");

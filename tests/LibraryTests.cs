@@ -24,11 +24,11 @@ namespace Tests
 
             Assert.Equal(5 + 8 + 5 + 1, len);
             Assert.Equal(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0x82, 0x38, 0x38, 0x01, 0x02, 0x03, 44, 5, 12, 0x41, 0x48, 0x00, 0x00 },
-                Sub(buf, 0, len - 1));
+                Sub(buf, len - 1));
             Assert.Equal(Hart.HART_CalcCheckSum(buf, 5, len - 6), buf[len - 1]);
 
             len = Hart.HART_BuildRequest(buf, 5, (byte)0x41, 0, null, 0);
-            Assert.Equal(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0x02, 0x01, 0x00, 0x00, 0x03 }, Sub(buf, 0, len));
+            Assert.Equal(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0x02, 0x01, 0x00, 0x00, 0x03 }, Sub(buf, len));
         }
 
         [Fact]
@@ -56,29 +56,29 @@ namespace Tests
         {
             byte[] mem = new byte[24];
             Hart.HART_PutPackedASCII(mem, 0, "ab", 6);
-            Assert.Equal(new byte[] { 0x04, 0x28, 0x20, 0x82, 0x08, 0x20 }, Sub(mem, 0, 6));
+            Assert.Equal(new byte[] { 0x04, 0x28, 0x20, 0x82, 0x08, 0x20 }, Sub(mem, 6));
             Assert.Equal("AB", Hart.HART_PickPackedASCII(mem, 0, 6));
             Hart.HART_PutPackedASCII(mem, 0, "PT-100 TAG LONGER", 6);
             Assert.Equal("PT-100 T", Hart.HART_PickPackedASCII(mem, 0, 6));
 
             Hart.HART_PutDate(mem, 0, "2016-05-09");
-            Assert.Equal(new byte[] { 9, 5, 116 }, Sub(mem, 0, 3));
+            Assert.Equal(new byte[] { 9, 5, 116 }, Sub(mem, 3));
             Assert.Equal("2016-05-09", Hart.HART_PickDate(mem, 0));
 
             Hart.HART_PutInt24(mem, 0, 0x12ABCDEF);
-            Assert.Equal(new byte[] { 0xAB, 0xCD, 0xEF }, Sub(mem, 0, 3));
+            Assert.Equal(new byte[] { 0xAB, 0xCD, 0xEF }, Sub(mem, 3));
             Assert.Equal(0xABCDEF, Hart.HART_PickInt24(mem, 0));
             Hart.HART_PutInt32(mem, 0, 0x01020304);
             Assert.Equal(0x01020304, Hart.HART_PickInt32(mem, 0));
             Hart.HART_PutInt16(mem, 0, 0x1234);
-            Assert.Equal(new byte[] { 0x12, 0x34 }, Sub(mem, 0, 2));
+            Assert.Equal(new byte[] { 0x12, 0x34 }, Sub(mem, 2));
             Assert.Equal(0x1234, Hart.HART_PickInt16(mem, 0));
         }
 
-        internal static byte[] Sub(byte[] a, int off, int len)
+        private static byte[] Sub(byte[] a, int len)
         {
             byte[] r = new byte[len];
-            Array.Copy(a, off, r, 0, len);
+            Array.Copy(a, r, len);
             return r;
         }
     }

@@ -17,7 +17,7 @@ namespace Tests
         static Process StartServer(string options)
         {
             string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/update-server"));
-            ProcessStartInfo info = new ProcessStartInfo("mono", root + "/bin/Debug/net48/update-server.exe --folder " + root + "/www " + options);
+            ProcessStartInfo info = new ProcessStartInfo("mono", root + "/bin/Debug/net48/update-server.exe " + options);
             info.UseShellExecute = false;
             info.RedirectStandardOutput = true;
             Process server = Process.Start(info);

@@ -14,7 +14,6 @@ namespace Bench
     {
         private int mModel;
         private double mSetpoint;
-        private string mUnit = "kPa";
         private string mChannel = "A";
 
         public Controller(int model)
@@ -81,11 +80,11 @@ namespace Bench
                     // ConST82X
                     if (u == "PRESSURE?")
                     {
-                        return F(mSetpoint) + "," + mUnit + "\r\n";
+                        return F(mSetpoint) + ",kPa\r\n";
                     }
                     if (u == "MEASURE:PRESSURE1?")
                     {
-                        return F(Pressure) + "," + mUnit + "\r\n";
+                        return F(Pressure) + ",kPa\r\n";
                     }
                     if (u.StartsWith("PRESSURE "))
                     {
@@ -100,11 +99,11 @@ namespace Bench
                     // ConST860
                     if (u == "PRESSURE:TARGET?")
                     {
-                        return F(mSetpoint) + "," + mUnit + "\r\n";
+                        return F(mSetpoint) + ",kPa\r\n";
                     }
                     if (u == "PRESSURE?")
                     {
-                        return F(Pressure) + "," + mUnit + "\r\n";
+                        return F(Pressure) + ",kPa\r\n";
                     }
                     if (u.StartsWith("PRESSURE:TARGET "))
                     {
@@ -113,10 +112,6 @@ namespace Bench
                     else if (u == "PRESSURE:MODULE:CONTROL VENT")
                     {
                         mSetpoint = 0;
-                    }
-                    else if (u.StartsWith("PRESSURE:MODULE:UNIT ") && line.IndexOf(',') > 0)
-                    {
-                        mUnit = line.Substring(line.IndexOf(',') + 1).Trim();
                     }
                     return null;
                 default:

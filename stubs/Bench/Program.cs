@@ -146,26 +146,27 @@ namespace Bench
                     {
                         break;
                     }
-                    if (reply.Count > 0)
+                    byte[] answer = reply.ToArray();
+                    if (answer.Length > 0)
                     {
-                        fs.Write(reply.ToArray(), 0, reply.Count);
+                        fs.Write(answer, 0, answer.Length);
                         fs.Flush();
                     }
                     Console.WriteLine(DateTime.Now.ToString("HH:mm:ss.fff", Inv) + " " + name + " < "
-                        + Show(buf, 0, used, text) + (reply.Count > 0 ? "  > " + Show(reply.ToArray(), 0, reply.Count, text) : ""));
+                        + Show(buf, used, text) + (answer.Length > 0 ? "  > " + Show(answer, answer.Length, text) : ""));
                     Array.Copy(buf, used, buf, 0, len - used);
                     len -= used;
                 }
             }
         }
 
-        static string Show(byte[] b, int off, int n, bool text)
+        static string Show(byte[] b, int n, bool text)
         {
             if (text)
             {
-                return Encoding.ASCII.GetString(b, off, n).Replace("\r", "\\r").Replace("\n", "\\n");
+                return Encoding.ASCII.GetString(b, 0, n).Replace("\r", "\\r").Replace("\n", "\\n");
             }
-            return BitConverter.ToString(b, off, n).Replace('-', ' ');
+            return BitConverter.ToString(b, 0, n).Replace('-', ' ');
         }
 
         /// <summary>

@@ -21,27 +21,10 @@ namespace DevExpress.XtraBars.Navigation
 
     public class NavigationPageCollection
     {
-        private readonly TabPane owner;
-
-        internal NavigationPageCollection(TabPane owner)
-        {
-            this.owner = owner;
-        }
-
-        public void Add(NavigationPageBase page)
-        {
-            if (!owner.TabPages.Contains(page))
-            {
-                owner.TabPages.Add(page);
-            }
-        }
-
+        // The designer has already added the pages with Controls.Add, which puts a TabPage into
+        // the TabControl's TabPages.
         public void AddRange(NavigationPageBase[] pages)
         {
-            foreach (NavigationPageBase page in pages)
-            {
-                Add(page);
-            }
         }
     }
 
@@ -49,7 +32,7 @@ namespace DevExpress.XtraBars.Navigation
     {
         public TabPane()
         {
-            Pages = new NavigationPageCollection(this);
+            Pages = new NavigationPageCollection();
         }
 
         public NavigationPageCollection Pages { get; private set; }

@@ -72,15 +72,9 @@ namespace DevExpress.XtraBars
         public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, BarItemPaintStyle paintStyle)
         {
             Item = item;
-            UserDefine = userDefine;
-            PaintStyle = paintStyle;
         }
 
         public BarItem Item { get; private set; }
-
-        public BarLinkUserDefines UserDefine { get; private set; }
-
-        public BarItemPaintStyle PaintStyle { get; private set; }
     }
 
     public class BarAppearance
@@ -341,8 +335,7 @@ namespace DevExpress.XtraBars
         protected override ToolStripItem CreateView(bool inMenu)
         {
             ToolStripStatusLabel view = new ToolStripStatusLabel();
-            view.TextAlign = TextAlignment == StringAlignment.Near ? ContentAlignment.MiddleLeft
-                : TextAlignment == StringAlignment.Far ? ContentAlignment.MiddleRight : ContentAlignment.MiddleCenter;
+            view.TextAlign = ContentAlignment.MiddleLeft;
             if (Border == BorderStyles.HotFlat)
             {
                 view.BorderSides = ToolStripStatusLabelBorderSides.All;
@@ -354,8 +347,6 @@ namespace DevExpress.XtraBars
 
     public class BarManager : Component, ISupportInitialize
     {
-        private bool built;
-
         public BarManager()
         {
             Bars = new List<Bar>();
@@ -388,11 +379,6 @@ namespace DevExpress.XtraBars
 
         void ISupportInitialize.EndInit()
         {
-            if (built)
-            {
-                return;
-            }
-            built = true;
             foreach (BarDockControl dock in DockControls)
             {
                 DockStyle side = dock.Dock;

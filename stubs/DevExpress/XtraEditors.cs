@@ -20,8 +20,6 @@ namespace DevExpress.XtraEditors
 {
     public class XtraForm : Form
     {
-        private Form mdiParent;
-
         public XtraForm()
         {
             Appearance = new AppearanceObject();
@@ -30,14 +28,12 @@ namespace DevExpress.XtraEditors
         public AppearanceObject Appearance { get; private set; }
 
         // The panes are made MDI children and then put into a panel of the main window. Mono's
-        // Form refuses a parent for an MDI child, so the parent is only remembered and the form
-        // becomes a plain child window, which is how it ends up on Windows too.
+        // Form refuses a parent for an MDI child, so the form only becomes a plain child window,
+        // which is how it ends up on Windows too.
         public new Form MdiParent
         {
-            get { return mdiParent; }
             set
             {
-                mdiParent = value;
                 if (value != null)
                 {
                     TopLevel = false;

@@ -36,7 +36,7 @@ namespace Spire.Xls
                 mText[i] = new string[cols.Length];
                 for (int j = 0; j < cols.Length; j++)
                 {
-                    ICell cell = used.Rows[i].Columns[j].GetCell();
+                    ICell cell = cols[j].GetCell();
                     if (cell == null)
                     {
                         mText[i][j] = "";
@@ -93,11 +93,8 @@ namespace Spire.Xls
         //各列宽度取该列最宽的文本; 超出页宽时按比例缩小字体
         private void Layout(Graphics g, float pageWidth)
         {
-            int colCount = 0;
-            for (int i = 0; i < mText.Length; i++)
-            {
-                colCount = Math.Max(colCount, mText[i].Length);
-            }
+            //所用区域的每行列数相同
+            int colCount = mText.Length == 0 ? 0 : mText[0].Length;
 
             float[] widths = new float[colCount];
             using (Font font = new Font(System.Drawing.FontFamily.GenericSansSerif, FONT_SIZE))

@@ -12,7 +12,6 @@ namespace Spire.Xls
     {
         private IWorkbook mBook = null;
         private WorksheetsCollection mSheets = new WorksheetsCollection(new Worksheet[0]);
-        private SheetPrintDocument mPrintDoc = null;
 
         public WorksheetsCollection Worksheets
         {
@@ -21,14 +20,7 @@ namespace Spire.Xls
 
         public System.Drawing.Printing.PrintDocument PrintDocument
         {
-            get
-            {
-                if (mPrintDoc == null)
-                {
-                    mPrintDoc = new SheetPrintDocument(mSheets[0]);
-                }
-                return mPrintDoc;
-            }
+            get { return new SheetPrintDocument(mSheets[0]); }
         }
 
         public void LoadFromFile(string fileName)
@@ -44,7 +36,6 @@ namespace Spire.Xls
                 sheets[i] = new Worksheet(mBook.GetSheetAt(i));
             }
             mSheets = new WorksheetsCollection(sheets);
-            mPrintDoc = null;
         }
 
         public void SaveToFile(string fileName)
@@ -68,11 +59,6 @@ namespace Spire.Xls
         internal WorksheetsCollection(Worksheet[] sheets)
         {
             mSheets = sheets;
-        }
-
-        public int Count
-        {
-            get { return mSheets.Length; }
         }
 
         public Worksheet this[int index]

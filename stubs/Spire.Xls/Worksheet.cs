@@ -60,11 +60,6 @@ namespace Spire.Xls
                     lastCol = region.LastColumn;
                 }
             }
-            if (lastRow < 0 || lastCol < 0)
-            {
-                lastRow = -1;
-                lastCol = -1;
-            }
             return new CellRange(mSheet, 0, 0, lastRow, lastCol);
         }
     }

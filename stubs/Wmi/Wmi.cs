@@ -65,8 +65,7 @@ namespace System.Management
     }
 
     /// <summary>
-    /// One object. Made from a path such as win32_logicaldisk.deviceid="d:", it is read by Get()
-    /// (or on first use of its properties).
+    /// One object. Made from a path such as win32_logicaldisk.deviceid="d:", it is read by Get().
     /// </summary>
     public class ManagementObject
     {
@@ -85,25 +84,12 @@ namespace System.Management
 
         public PropertyDataCollection Properties
         {
-            get
-            {
-                if (mProperties == null)
-                {
-                    Get();
-                }
-                return mProperties;
-            }
+            get { return mProperties; }
         }
 
         public void Get()
         {
-            if (mPath == null)
-            {
-                return;
-            }
-            int dot = mPath.IndexOf('.');
-            string className = dot < 0 ? mPath : mPath.Substring(0, dot);
-            if (dot < 0 || !className.Equals("Win32_LogicalDisk", StringComparison.OrdinalIgnoreCase))
+            if (!mPath.StartsWith("Win32_LogicalDisk.", StringComparison.OrdinalIgnoreCase))
             {
                 throw new ManagementException("Not found");
             }

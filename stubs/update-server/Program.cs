@@ -1,10 +1,10 @@
 // Stand-in for the maker's update server (http://updates.example/): a small HTTP/1.0 file
-// server on 127.0.0.1 that serves a folder by URL path. It also answers proxy-form requests
+// server on 127.0.0.1 that serves its www folder by URL path. It also answers proxy-form requests
 // ("GET http://updates.example/pcTools/... HTTP/1.1"), so http_proxy=http://127.0.0.1:PORT
 // sends the program's downloads here. --app-ver-code / --upgrade-ver-code rewrite the
 // version codes (and names 1.0.N) in any config.ini it serves.
 //
-// Usage: update-server.exe [--port N] [--folder DIR] [--app-ver-code N] [--upgrade-ver-code N]
+// Usage: update-server.exe [--port N] [--app-ver-code N] [--upgrade-ver-code N]
 //   --port 0 (the default) takes a free port; the port in use is printed on the first line.
 using System;
 using System.IO;
@@ -24,16 +24,13 @@ namespace UpdateServer
         static int Main(string[] args)
         {
             int port = 0;
-            mFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "www");
+            mFolder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "www"));
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
                 {
                     case "--port":
                         port = int.Parse(args[i + 1]);
-                        break;
-                    case "--folder":
-                        mFolder = args[i + 1];
                         break;
                     case "--app-ver-code":
                         mAppVerCode = int.Parse(args[i + 1]).ToString();
@@ -46,7 +43,6 @@ namespace UpdateServer
                         return 2;
                 }
             }
-            mFolder = Path.GetFullPath(mFolder);
 
             TcpListener listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
@@ -116,13 +112,7 @@ namespace UpdateServer
             {
                 path = new Uri(target).AbsolutePath;
             }
-            int query = path.IndexOf('?');
-            if (query >= 0)
-            {
-                path = path.Substring(0, query);
-            }
-            path = Uri.UnescapeDataString(path).TrimStart('/');
-            string file = Path.GetFullPath(Path.Combine(mFolder, path));
+            string file = Path.Combine(mFolder, path.TrimStart('/'));
             if (!File.Exists(file))
             {
                 return null;

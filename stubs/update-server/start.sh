@@ -11,7 +11,7 @@ if [ ! -f "$exe" ] || [ ! -f "$dir/www/pcTools/upgrade/upgrade.exe" ]; then
     dotnet build "$dir/UpdateServer.csproj" -nologo -v q >&2
 fi
 log="${UPDATE_SERVER_LOG:-/tmp/update-server.$$.log}"
-mono "$exe" --folder "$dir/www" "$@" >"$log" 2>&1 &
+mono "$exe" "$@" >"$log" 2>&1 &
 pid=$!
 i=0
 while ! grep -q "listening on" "$log" 2>/dev/null; do
