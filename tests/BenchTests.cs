@@ -219,8 +219,17 @@ namespace Tests
                 using (MainWindow main = new MainWindow())
                 {
                     Configure(main, bench, 2, true);
-                    Ui.Click(main.Form, "barBtnScan_ItemClick");
+                    // a fixed current is sampled only once the settle delay has passed
                     WorkInfo work = main.Get<WorkInfo>("mWorkInfo");
+                    PubData.Check.currentDelay = 3;
+                    work.lastTimestamp = Common.GetTimeStampSeconds();
+                    Ui.Call(main.Form, "CurrentTrimWaitCurrent");
+                    Ui.Wait(() => false, 1100);
+                    Ui.Call(main.Form, "CurrentTrimWaitCurrent");
+                    Assert.Equal(0, work.totalCnt);
+                    PubData.Check.currentDelay = 2;
+
+                    Ui.Click(main.Form, "barBtnScan_ItemClick");
                     Ui.Dialogs(DialogResult.OK, () => Ui.Click(main.Form, "barOptStart_ItemClick"));
                     Assert.Equal(1, work.curState);
 

@@ -106,6 +106,7 @@ namespace Tests
             Assert.Equal(1500f, PubData.PresUnitConvert(1.5f, PubData.HartUnit.UNIT_kPa, PubData.HartUnit.UNIT_Pa), 3);
             Assert.Equal(0.25f, PubData.PresUnitConvert(250f, PubData.HartUnit.UNIT_kPa, PubData.HartUnit.UNIT_MPa), 6);
             Assert.Equal(3.3f, PubData.PresUnitConvert(3.3f, PubData.HartUnit.UNIT_bar, PubData.HartUnit.UNIT_bar));
+            Assert.Equal(1f, PubData.PresUnitConvert(101.325f, PubData.HartUnit.UNIT_kPa, PubData.HartUnit.UNIT_ATM), 4);
         }
     }
 
@@ -127,6 +128,7 @@ namespace Tests
         public void AveragesAndChecks()
         {
             Assert.Equal(5, Common.CalcAvageValue(new int[] { 9, 1, 5, 5, 5, 100 }, 6));
+            Assert.Equal(30, Common.CalcAvageValue(new int[] { 1, 2, 3, 10, 20, 60, 100, 200, 300 }, 9));
             Assert.Equal(2.5f, Common.CalcAvageValue(new float[] { 4, 1, 3, 2 }, 4));
             Assert.Equal(0x29B1, Common.COM_Crc16(Encoding.ASCII.GetBytes("123456789"), 0, 9));
             Assert.Equal(6, Common.COM_CheckSum(new byte[] { 1, 2, 3 }, 0, 3));
@@ -255,6 +257,17 @@ namespace Tests
             {
                 return false;
             }
+        }
+    }
+
+    public class UartTests
+    {
+        [Fact]
+        public void BaudRateStaysWhenTheTextIsNoNumber()
+        {
+            Uart uart = new Uart(new System.IO.Ports.SerialPort(), 9600);
+            uart.SetBaudRate("");
+            Assert.Equal(9600, uart.mSerialPort.BaudRate);
         }
     }
 

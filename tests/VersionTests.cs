@@ -67,6 +67,11 @@ namespace Tests
 
                 // a newer version: the title names it, the upgrader comes down and is started
                 server = StartServer("--app-ver-code 5 --upgrade-ver-code 2");
+                // an updater that could not be saved is fetched again at the next check
+                Directory.CreateDirectory(dir + "upgrade.exe");
+                Ui.Call(main.Form, "checkVerInfo");
+                Assert.Contains("UpgradeVerCode=1", File.ReadAllText(dir + "config.ini"));
+                Directory.Delete(dir + "upgrade.exe");
                 Ui.Call(main.Form, "verTimer_Tick", null, EventArgs.Empty);
                 Ui.Wait(() => main.Form.Text.Contains("发现新版本"), 2000);
                 Assert.Contains("发现新版本V1.0.5", main.Form.Text);

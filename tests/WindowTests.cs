@@ -139,6 +139,22 @@ namespace Tests
             Assert.True(Ui.Get<CheckBox>(loaded, "param4mAtrim").Checked);
             param.Dispose();
             loaded.Dispose();
+
+            // a file that holds the header row only is filled in on save
+            dir = Path.Combine(PrjRoot, NewProjectName()) + "\\";
+            Directory.CreateDirectory(dir);
+            XSSFWorkbook headerOnly = new XSSFWorkbook();
+            headerOnly.CreateSheet().CreateRow(0).CreateCell(0).SetCellValue("型号");
+            using (FileStream fs = File.Create(dir + "param_data.xlsx"))
+            {
+                headerOnly.Write(fs);
+            }
+            Parameter fromHeader = new Parameter();
+            fromHeader.LoadData(dir);
+            bool saved = false;
+            Assert.Empty(Ui.Dialogs(DialogResult.OK, () => saved = fromHeader.SaveData(dir)));
+            Assert.True(saved);
+            fromHeader.Dispose();
         }
 
         static Template NewTemplate(DataTable results)
@@ -208,6 +224,19 @@ namespace Tests
 
                 Template template = main.Get<Template>("mObjTemplate");
                 Ui.Get<TextBox[]>(template, "templateItems")[0].Text = "ZN3051";
+                // a marker right after the point block is filled in too
+                TextBox templateFile = Ui.Get<TextBox>(template, "templateFile");
+                IWorkbook withTag;
+                using (FileStream fs = File.OpenRead(templateFile.Text))
+                {
+                    withTag = new XSSFWorkbook(fs);
+                }
+                withTag.GetSheetAt(0).GetRow(7).GetCell(6).SetCellValue("&tag");
+                templateFile.Text = Path.Combine(dir, "template.xlsx");
+                using (FileStream fs = File.Create(templateFile.Text))
+                {
+                    withTag.Write(fs);
+                }
                 var texts = Ui.Dialogs(DialogResult.OK, () => Ui.Click(main.Form, "barBtnReport_ItemClick"));
                 Assert.Equal("出厂报告已生成。", texts.Last());
             }
@@ -228,6 +257,7 @@ namespace Tests
             Assert.Contains("B0/S0", cells);
             Assert.Contains("1.6", cells);
             Assert.DoesNotContain("&point", cells);
+            Assert.DoesNotContain("&tag", cells);
             Assert.DoesNotContain("ABS(", cells);
             using (FileStream fs = File.OpenRead(results))
             {
@@ -294,6 +324,11 @@ namespace Tests
                 Ui.Dialogs(DialogResult.Yes, () => Ui.Call(main.Form, "testData_CellClick", null, click0));
                 Assert.False(work.select[0]);
                 Assert.Equal("跳过", table.Rows[0]["status"]);
+                // after a scan, rows are chosen before the start; the header row is no row
+                work.curState = 4;
+                Ui.Call(main.Form, "testData_CellClick", null, click0);
+                Assert.True(work.select[0]);
+                Ui.Call(main.Form, "testData_CellClick", null, new DataGridViewCellEventArgs(0, -1));
                 work.curState = 0;
             }
         }

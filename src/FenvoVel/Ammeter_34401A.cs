@@ -23,11 +23,10 @@ namespace FenvoVel
                 }
 
                 // Remote mode, DC current, a 0.1 A range and 10 power-line cycles of integration.
-                // Replies are read but not checked, so status stays true unless an exception is
-                // thrown.
+                // Replies are read but not checked; status turns true once every command has gone
+                // out without an exception.
                 string[] sendBuf = { "SYST:REM\r\n", "CONF:CURR:DC\r\n", "CURR:RANG 0.100000\r\n", "CURR:NPLC 10\r\n" };
 
-                status = true;
                 uart.mSerialPort.ReadTimeout = 300;
                 // DTR is asserted on every call before the meter is spoken to.
                 uart.mSerialPort.DtrEnable = true;
@@ -36,6 +35,7 @@ namespace FenvoVel
                     uart.Send(sendBuf[i]);
                     len = uart.Receive(mRespBuf, mRespBuf.Length);
                 }
+                status = true;
             }
             catch (Exception ex)
             {
@@ -100,19 +100,18 @@ namespace FenvoVel
                     len = uart.Receive(mRespBuf, mRespBuf.Length);
                     if (len > 0)
                     {
-                        string data = System.Text.Encoding.Default.GetString(mRespBuf).Trim('\0');
+                        string data = System.Text.Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0');
 
                         String log = "[" + DateTime.Now.ToString("MM/dd HH:mm:ss.fff", System.Globalization.DateTimeFormatInfo.InvariantInfo) + "]: " + data + "\r\n";
                         Log.Write(log, MsgType.Information);
-                        // The first comma-separated field is the reading in amps. Any non-empty
-                        // reply counts as success, even if parsing yields 0.
+                        // The first comma-separated field is the reading in amps; the read succeeds
+                        // only when it parses.
                         string[] resp = data.Split(',');
                         if (resp.Count() >= 1)
                         {
                             Log.Write(resp[0], MsgType.Information);
-                            float.TryParse(resp[0], out current);
+                            status = float.TryParse(resp[0], NumberStyles.Float, CultureInfo.InvariantCulture, out current);
                             current = current * 1000f;
-                            status = true;
                             break;
                         }
                     }

@@ -29,7 +29,6 @@ namespace FenvoVel
                 // The replies are not checked.
                 string[] sendBuf = { "SYST:REM\r\n", "CONF:CURR:DC\r\n", "CURR:RANG 0.100000\r\n", "CURR:NPLC 10\r\n" };
 
-                status = true;
                 uart.mSerialPort.ReadTimeout = 200;
                 uart.mSerialPort.DtrEnable = true;
                 for (int i = 0; i < sendBuf.Count(); i++)
@@ -37,6 +36,7 @@ namespace FenvoVel
                     uart.Send(sendBuf[i]);
                     len = uart.Receive(mRespBuf, mRespBuf.Length);
                 }
+                status = true;
             }
             catch (Exception ex)
             {
@@ -100,7 +100,7 @@ namespace FenvoVel
                     len = uart.Receive(mRespBuf, mRespBuf.Length);
                     if (len > 0)
                     {
-                        String data = System.Text.Encoding.Default.GetString(mRespBuf).Trim('\0');
+                        String data = System.Text.Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0');
 
                         String log = "[" + DateTime.Now.ToString("MM/dd HH:mm:ss.fff", System.Globalization.DateTimeFormatInfo.InvariantInfo) + "]: " + data + "\r\n";
                         Log.Write(log, MsgType.Information);
@@ -113,9 +113,8 @@ namespace FenvoVel
                             {
                                 // Unlike the 34401A, the reading is taken from the second field
                                 // (index 1), not the first.
-                                float.TryParse(resp[1], out current);
+                                status = float.TryParse(resp[1], NumberStyles.Float, CultureInfo.InvariantCulture, out current);
                                 current = current * 1000f;
-                                status = true;
                                 break;
                             }
                         }

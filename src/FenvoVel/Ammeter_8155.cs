@@ -34,7 +34,7 @@ namespace FenvoVel
                 Common.COM_Sleep(200);
                 uart.Send("CONF?\r\n");
                 len = uart.Receive(mRespBuf, mRespBuf.Length);
-                if (len > 4 && System.Text.Encoding.Default.GetString(mRespBuf).Trim('\0').Contains("DCI"))
+                if (len > 4 && System.Text.Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0').Contains("DCI"))
                 {
                     status = true;
                 }
@@ -71,7 +71,7 @@ namespace FenvoVel
                 len = uart.Receive(mRespBuf, mRespBuf.Length);
                 if (len > 4)
                 {
-                    string data = System.Text.Encoding.Default.GetString(mRespBuf).Trim('\0');
+                    string data = System.Text.Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0');
 
                     String log = "[" + DateTime.Now.ToString("MM/dd HH:mm:ss.fff", System.Globalization.DateTimeFormatInfo.InvariantInfo) + "]: " + data + "\r\n";
                     Log.Write(log, MsgType.Information);
@@ -80,9 +80,8 @@ namespace FenvoVel
                     if (data.Contains("\r\n"))
                     {
                         // float.TryParse accepts the trailing CRLF as whitespace. An unparsable
-                        // reply leaves 0 with status still true.
-                        float.TryParse(data, out current);
-                        status = true;
+                        // reply leaves 0 and fails the read.
+                        status = float.TryParse(data, NumberStyles.Float, CultureInfo.InvariantCulture, out current);
                     }
                 }
                 else

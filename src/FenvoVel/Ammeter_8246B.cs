@@ -33,7 +33,7 @@ namespace FenvoVel
                 Common.COM_Sleep(500);
                 uart.Send("#*#*INS220\r\n");
                 len = uart.Receive(mRespBuf, mRespBuf.Length);
-                if (len < 4 || System.Text.Encoding.Default.GetString(mRespBuf).Trim('\0').Contains("\r\n") == false)
+                if (len < 4 || System.Text.Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0').Contains("\r\n") == false)
                 {
                     status = false;
                 }
@@ -72,7 +72,7 @@ namespace FenvoVel
                 // characters to read.
                 if (len > 11)
                 {
-                    string data = System.Text.Encoding.Default.GetString(mRespBuf).Trim('\0');
+                    string data = System.Text.Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0');
 
                     String log = "[" + DateTime.Now.ToString("MM/dd HH:mm:ss.fff", System.Globalization.DateTimeFormatInfo.InvariantInfo) + "]: " + data + "\r\n";
                     Log.Write(log, MsgType.Information);
@@ -81,8 +81,7 @@ namespace FenvoVel
                         // Takes the 6 characters starting at offset 5 as the value. No ×1000
                         // scaling is applied here, unlike the other models.
                         string resp = data.Substring(5, 6);
-                        float.TryParse(resp, out current);
-                        status = true;
+                        status = float.TryParse(resp, NumberStyles.Float, CultureInfo.InvariantCulture, out current);
                     }
                 }
                 else

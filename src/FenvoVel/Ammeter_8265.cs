@@ -34,7 +34,7 @@ namespace FenvoVel
                 len = uart.Receive(mRespBuf, mRespBuf.Length);
                 // Success only needs a reply longer than 4 bytes that contains CRLF; the value
                 // itself is ignored.
-                if (len > 4 && System.Text.Encoding.Default.GetString(mRespBuf).Trim('\0').Contains("\r\n"))
+                if (len > 4 && System.Text.Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0').Contains("\r\n"))
                 {
                     status = true;
                 }
@@ -71,7 +71,7 @@ namespace FenvoVel
                 len = uart.Receive(mRespBuf, mRespBuf.Length);
                 if (len > 4)
                 {
-                    string data = System.Text.Encoding.Default.GetString(mRespBuf).Trim('\0');
+                    string data = System.Text.Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0');
 
                     String log = "[" + DateTime.Now.ToString("MM/dd HH:mm:ss.fff", System.Globalization.DateTimeFormatInfo.InvariantInfo) + "]: " + data + "\r\n";
                     Log.Write(log, MsgType.Information);
@@ -82,9 +82,8 @@ namespace FenvoVel
                         string[] resp = data.Split(',');
                         if (resp.Count() >= 1)
                         {
-                            float.TryParse(resp[0], out current);
+                            status = float.TryParse(resp[0], NumberStyles.Float, CultureInfo.InvariantCulture, out current);
                             current = current * 1000f;
-                            status = true;
                         }
                     }
                 }

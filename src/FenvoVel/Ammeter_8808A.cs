@@ -46,7 +46,7 @@ namespace FenvoVel
                     len = uart.Receive(mRespBuf, mRespBuf.Length);
                     // The reply must be at least 4 bytes and contain CRLF. The first bad reply
                     // stops the loop and makes Init return false.
-                    if (len < 4 || System.Text.Encoding.Default.GetString(mRespBuf).Trim('\0').Contains("\r\n") == false)
+                    if (len < 4 || System.Text.Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0').Contains("\r\n") == false)
                     {
                         status = false;
                         break;
@@ -86,7 +86,7 @@ namespace FenvoVel
                 // Replies of 6 bytes or fewer are treated as a failed read.
                 if (len > 6)
                 {
-                    string data = System.Text.Encoding.Default.GetString(mRespBuf).Trim('\0');
+                    string data = System.Text.Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0');
 
                     String log = "[" + DateTime.Now.ToString("MM/dd HH:mm:ss.fff", System.Globalization.DateTimeFormatInfo.InvariantInfo) + "]: " + data + "\r\n";
                     Log.Write(log, MsgType.Information);
@@ -98,10 +98,9 @@ namespace FenvoVel
                         if (resp.Count() >= 1)
                         {
                             Log.Write(resp[0], MsgType.Information);
-                            // If parsing fails, current is 0 and status is still true.
-                            float.TryParse(resp[0], out current);
+                            // If parsing fails, current is 0 and the read fails.
+                            status = float.TryParse(resp[0], NumberStyles.Float, CultureInfo.InvariantCulture, out current);
                             current = current * 1000f;
-                            status = true;
                         }
                     }
                 }

@@ -29,17 +29,17 @@ namespace FenvoVel
                 // command lets the meter answer before the single read that follows.
                 string[] sendBuf = { ":FUNCtion:CURRent:DC\r\n", ":FUNCtion?\r\n" };
 
-                status = true;
                 uart.mSerialPort.ReadTimeout = 1000;
                 for (int i = 0; i < sendBuf.Count(); i++)
                 {
                     uart.Send(sendBuf[i]);
                     Common.COM_Sleep(1000);
                 }
+                status = true;
                 len = uart.Receive(mRespBuf, mRespBuf.Length);
                 // Succeeds only if the reply to the function query contains "DCI", which confirms
                 // the mode switch took effect.
-                if (len < 3 || System.Text.Encoding.Default.GetString(mRespBuf).Trim('\0').Contains("DCI") == false)
+                if (len < 3 || System.Text.Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0').Contains("DCI") == false)
                 {
                     status = false;
                 }
@@ -79,7 +79,7 @@ namespace FenvoVel
                     len = uart.Receive(mRespBuf, mRespBuf.Length);
                     if (len > 6)
                     {
-                        string data = System.Text.Encoding.Default.GetString(mRespBuf).Trim('\0');
+                        string data = System.Text.Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0');
 
                         String log = "[" + DateTime.Now.ToString("MM/dd HH:mm:ss.fff", System.Globalization.DateTimeFormatInfo.InvariantInfo) + "]: " + data + "\r\n";
                         Log.Write(log, MsgType.Information);
@@ -90,9 +90,8 @@ namespace FenvoVel
                             {
                                 // The value before the first newline is in amps and is scaled to
                                 // mA. For example, 0.0042 becomes 4.2.
-                                float.TryParse(resp[0], out current);
+                                status = float.TryParse(resp[0], NumberStyles.Float, CultureInfo.InvariantCulture, out current);
                                 current = current * 1000f;
-                                status = true;
                                 break;
                             }
                         }

@@ -174,6 +174,8 @@ namespace FenvoVel
         {
             int size = Math.Min(Marshal.SizeOf(type), byteCnt - start);
             IntPtr intPtr = Marshal.AllocHGlobal(Marshal.SizeOf(type));
+            // Fields past the given bytes read as zero.
+            Marshal.Copy(new byte[Marshal.SizeOf(type)], 0, intPtr, Marshal.SizeOf(type));
             Marshal.Copy(bytes, start, intPtr, size);
             object obj = Marshal.PtrToStructure(intPtr, type);
             Marshal.FreeHGlobal(intPtr);
@@ -192,18 +194,18 @@ namespace FenvoVel
         //获取时间戳,秒为单位
         public static string GetTimeStampString()
         {
-            return Convert.ToInt64((DateTime.Now - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds).ToString();
+            return Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds).ToString();
         }
 
         public static UInt32 GetTimeStampSeconds()
         {
-            return (UInt32)(DateTime.Now - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds;
+            return (UInt32)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds;
         }
 
-        //毫秒为单位
+        //毫秒为单位，取低32位，约49.7天回绕一次
         public static UInt32 GetTimeStampMilliSeconds()
         {
-            return (UInt32)(DateTime.Now - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalMilliseconds;
+            return (UInt32)(UInt64)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalMilliseconds;
         }
 
         //比较两个数值是否在允许的误差范围内  
@@ -339,10 +341,10 @@ namespace FenvoVel
                 }
                 else
                 {
-                    temp = (temp + data[i]) / 2;
+                    temp = temp + data[i];
                 }
             }
-            return temp;
+            return temp / (count - 2 * realNum);
         }
 
         //求平均

@@ -57,7 +57,7 @@ namespace FenvoVel
                 type = value;
             }
         }
-        public string ToString()
+        public override string ToString()
         {
             return datetime.ToString() + "\t" + text + "\n";
         }

@@ -143,9 +143,7 @@ namespace FenvoVel
             }
             try
             {
-                // F5 uses the current culture, so the decimal separator follows the system
-                // settings.
-                string str = pressure.ToString("F5");
+                string str = pressure.ToString("F5", CultureInfo.InvariantCulture);
                 uart.mSerialPort.ReadTimeout = 500;
                 uart.Send("Autorange ON\r\n");
                 Common.COM_Sleep(300);
@@ -164,16 +162,15 @@ namespace FenvoVel
                         string[] strs = tmp.Split('\r');
                         if (strs.Count() > 1)
                         {
-                            // On a parse failure cpcPres stays 0, so a requested value near zero
-                            // can still pass.
-                            float.TryParse(strs[0], out cpcPres);
+                            // A read-back that does not parse verifies nothing.
+                            bool parsed = float.TryParse(strs[0], NumberStyles.Float, CultureInfo.InvariantCulture, out cpcPres);
                             // Writes the 0.02 default back into the shared parameter, which
                             // affects every driver.
                             if (PubData.Param.deviation == 0)
                             {
                                 PubData.Param.deviation = 0.02f;
                             }
-                            if (Math.Abs(pressure - cpcPres) <= PubData.Param.deviation)
+                            if (parsed && Math.Abs(pressure - cpcPres) <= PubData.Param.deviation)
                             {
                                 rt = true;
                             }
@@ -219,10 +216,9 @@ namespace FenvoVel
                         string[] strs = tmp.Split('\r');
                         if (strs.Count() > 1)
                         {
-                            // The method still returns true when the parse fails, with pressure
-                            // set to 0.
-                            float.TryParse(strs[0], out pressure);
-                            rt = true;
+                            // The method returns false when the parse fails, with pressure set
+                            // to 0.
+                            rt = float.TryParse(strs[0], NumberStyles.Float, CultureInfo.InvariantCulture, out pressure);
                         }
                     }
                 }

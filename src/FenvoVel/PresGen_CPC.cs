@@ -95,7 +95,7 @@ namespace FenvoVel
                 if (ri > 2)
                 {
                     //cr\>\01.0500E+01\cr\>
-                    if (System.Text.Encoding.Default.GetString(mRespBuf, 0, Math.Min(ri, mRespBuf.Length)).Trim('\0').Contains("YES"))
+                    if (System.Text.Encoding.Default.GetString(mRespBuf, 0, Math.Min(ri, mRespBuf.Length)).Trim('\0').ToUpper().Contains("YES"))
                     {
                         result = true;
                     }
@@ -217,9 +217,7 @@ namespace FenvoVel
             try
             {
                 uart.mSerialPort.ReadTimeout = 500;
-                // F5 formats with the current culture, so on a system using a comma decimal
-                // separator the instrument receives a comma.
-                string str = pressure.ToString("F5");
+                string str = pressure.ToString("F5", CultureInfo.InvariantCulture);
                 uart.Send("Autorange ON\r\n");
                 Common.COM_Sleep(300);
                 uart.Send("Mode CONTROL\r\n");
@@ -252,9 +250,8 @@ namespace FenvoVel
                         string[] strs = tmp.Split('\r');
                         if (strs.Count() > 1)
                         {
-                            // A failed parse leaves cpcPres at 0, so a requested 0.01 kPa would
-                            // still pass against a tolerance of 0.02.
-                            float.TryParse(strs[0], out cpcPres);
+                            // A read-back that does not parse verifies nothing.
+                            bool parsed = float.TryParse(strs[0], NumberStyles.Float, CultureInfo.InvariantCulture, out cpcPres);
                             // A zero deviation is replaced with a 0.02 default and written back to
                             // the shared parameter, so later calls see 0.02 too.
                             if (PubData.Param.deviation == 0)
@@ -263,7 +260,7 @@ namespace FenvoVel
                             }
                             // Example: requested 100.000 with a read-back of 99.985 differs by
                             // 0.015, which passes at 0.02; a read-back of 99.975 fails.
-                            if (Math.Abs(pressure - cpcPres) <= PubData.Param.deviation)
+                            if (parsed && Math.Abs(pressure - cpcPres) <= PubData.Param.deviation)
                             {
                                 rt = true;
                             }
@@ -308,9 +305,8 @@ namespace FenvoVel
                         if (strs.Count() > 1)
                         {
                             // The text before the first carriage return is parsed; on a parse
-                            // failure pressure becomes 0 but the method still returns true.
-                            float.TryParse(strs[0], out pressure);
-                            rt = true;
+                            // failure pressure becomes 0 and the method returns false.
+                            rt = float.TryParse(strs[0], NumberStyles.Float, CultureInfo.InvariantCulture, out pressure);
                         }
                     }
                 }

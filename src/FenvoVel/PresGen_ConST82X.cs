@@ -129,7 +129,7 @@ namespace FenvoVel
             }
             try
             {
-                string str = pressure.ToString("F5");
+                string str = pressure.ToString("F5", CultureInfo.InvariantCulture);
                 uart.mSerialPort.ReadTimeout = 500;
                 // Control mode has to be active before the target is sent; the pause stands in for
                 // waiting on a reply.
@@ -165,14 +165,14 @@ namespace FenvoVel
                         {
                             // The unit after the comma is ignored, so the value is compared in
                             // whatever unit the instrument reports.
-                            float.TryParse(strs[0], out cpcPres);
+                            bool parsed = float.TryParse(strs[0].Split(' ', '\r', '\n', '>').Last(), NumberStyles.Float, CultureInfo.InvariantCulture, out cpcPres);
                             if (PubData.Param.deviation == 0)
                             {
                                 PubData.Param.deviation = 0.02f;
                             }
                             // Example: requested 380.000 with a reading of 380.0121 differs by
                             // about 0.012, which passes at the 0.02 default.
-                            if (Math.Abs(pressure - cpcPres) <= PubData.Param.deviation)
+                            if (parsed && Math.Abs(pressure - cpcPres) <= PubData.Param.deviation)
                             {
                                 rt = true;
                             }
@@ -212,8 +212,7 @@ namespace FenvoVel
                         {
                             // The number is taken before the comma and the unit is dropped, so the
                             // caller has to know which unit the instrument uses.
-                            float.TryParse(strs[0], out pressure);
-                            rt = true;
+                            rt = float.TryParse(strs[0].Split(' ', '\r', '\n', '>').Last(), NumberStyles.Float, CultureInfo.InvariantCulture, out pressure);
                         }
                     }
                 }

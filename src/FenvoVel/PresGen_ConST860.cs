@@ -138,7 +138,7 @@ namespace FenvoVel
             }
             try
             {
-                string str = pressure.ToString("F5");
+                string str = pressure.ToString("F5", CultureInfo.InvariantCulture);
                 uart.mSerialPort.ReadTimeout = 500;
                 //发送此命令返回值为空（>) cr lf >)
                 uart.Send("PRESsure:MODule:CONTrol CONTROL\r\n");
@@ -155,7 +155,7 @@ namespace FenvoVel
                 //>
                 //>
                 ri = uart.Receive(mRespBuf, mRespBuf.Length);
-                // Reads from byte 0, so the reply is expected without a leading prompt byte.
+                // Reads from byte 0; a prompt or command echo before the value is skipped below.
                 if (ri > 2)
                 {
                     string tmp = System.Text.Encoding.Default.GetString(mRespBuf, 0, ri).Trim('\0');
@@ -166,13 +166,13 @@ namespace FenvoVel
                         string[] strs = tmp.Split(',');
                         if (strs.Count() > 1)
                         {
-                            float.TryParse(strs[0], out cpcPres);
+                            bool parsed = float.TryParse(strs[0].Split(' ', '\r', '\n', '>').Last(), NumberStyles.Float, CultureInfo.InvariantCulture, out cpcPres);
                             // The 0.02 default is written back to the shared parameter.
                             if (PubData.Param.deviation == 0)
                             {
                                 PubData.Param.deviation = 0.02f;
                             }
-                            if (Math.Abs(pressure - cpcPres) <= PubData.Param.deviation)
+                            if (parsed && Math.Abs(pressure - cpcPres) <= PubData.Param.deviation)
                             {
                                 rt = true;
                             }
@@ -210,8 +210,7 @@ namespace FenvoVel
                         {
                             // The unit is dropped; Init sets kPa, so the value is taken to be in
                             // kPa.
-                            float.TryParse(strs[0], out pressure);
-                            rt = true;
+                            rt = float.TryParse(strs[0].Split(' ', '\r', '\n', '>').Last(), NumberStyles.Float, CultureInfo.InvariantCulture, out pressure);
                         }
                     }
                 }

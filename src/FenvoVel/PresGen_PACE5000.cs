@@ -140,7 +140,7 @@ namespace FenvoVel
             }
             try
             {
-                string str = pressure.ToString("F5");
+                string str = pressure.ToString("F5", CultureInfo.InvariantCulture);
                 uart.mSerialPort.ReadTimeout = 600;
                 uart.Send(":SOUR:VENT 0\r\n");
                 Common.COM_Sleep(400);
@@ -158,14 +158,13 @@ namespace FenvoVel
                     string[] strs = tmp.Split(' ');
                     if (strs.Count() > 1)
                     {
-                        // On a parse failure cpcPres stays 0, so a request near zero can still
-                        // pass the tolerance check.
-                        float.TryParse(strs[1], out cpcPres);
+                        // A read-back that does not parse verifies nothing.
+                        bool parsed = float.TryParse(strs[1], NumberStyles.Float, CultureInfo.InvariantCulture, out cpcPres);
                         if (PubData.Param.deviation == 0)
                         {
                             PubData.Param.deviation = 0.02f;
                         }
-                        if (Math.Abs(pressure - cpcPres) <= PubData.Param.deviation)
+                        if (parsed && Math.Abs(pressure - cpcPres) <= PubData.Param.deviation)
                         {
                             rt = true;
                         }
@@ -201,9 +200,8 @@ namespace FenvoVel
                     string[] strs = tmp.Split(' ');
                     if (strs.Count() > 1)
                     {
-                        // Still returns true when the parse fails, with pressure left at 0.
-                        float.TryParse(strs[1], out pressure);
-                        rt = true;
+                        // Returns false when the parse fails, with pressure left at 0.
+                        rt = float.TryParse(strs[1], NumberStyles.Float, CultureInfo.InvariantCulture, out pressure);
                     }
                 }
             }

@@ -238,7 +238,7 @@ namespace FenvoVel
         /// <summary>
         /// Each entry is the reciprocal of its mCoeffOther2Pa entry, given to fewer digits, so
         /// converting there and back is approximate. For example, 1 atm goes to 101324.9966 Pa,
-        /// then * 0.0000099 = about 1.0031 atm.
+        /// then * 0.0000098692327 = about 1.0000 atm.
         /// </summary>
         public static Convert[] mCoeffPa2Other = new Convert[]
         {
@@ -248,7 +248,7 @@ namespace FenvoVel
             new Convert(){unit = HartUnit.UNIT_bar, fCoeff = 0.00001},
             new Convert(){unit = HartUnit.UNIT_mbar, fCoeff = 0.01},
             new Convert(){unit = HartUnit.UNIT_torr, fCoeff = 0.0075006 },           
-            new Convert(){unit = HartUnit.UNIT_ATM, fCoeff = 0.0000099},
+            new Convert(){unit = HartUnit.UNIT_ATM, fCoeff = 0.0000098692327},
             new Convert(){unit = HartUnit.UNIT_InH2O, fCoeff = 0.0040147},
             new Convert(){unit = HartUnit.UNIT_InHg, fCoeff = 0.0002953},
             new Convert(){unit = HartUnit.UNIT_FtH2O, fCoeff = 0.0003346},
@@ -257,7 +257,7 @@ namespace FenvoVel
             new Convert(){unit = HartUnit.UNIT_mH2O, fCoeff = 0.0001019716},
             new Convert(){unit = HartUnit.UNIT_mHg, fCoeff = 0.0000075006},
             new Convert(){unit = HartUnit.UNIT_g_cm2, fCoeff = 0.01019716},
-            new Convert(){unit = HartUnit.UNIT_kg_cm2, fCoeff = 0.0000102}
+            new Convert(){unit = HartUnit.UNIT_kg_cm2, fCoeff = 0.0000101971621}
         };
         /// <summary>
         /// Indexed by the raw byte, so 0 and 1 are the only valid modes. Any other value gives an

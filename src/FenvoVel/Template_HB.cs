@@ -160,6 +160,7 @@ namespace FenvoVel
                                     col += excelColumnsCount(st[0].Rows[i].Columns[col].MergeArea);//合并单元格的列增加了几格
                                 }
                             }
+                            continue;//col已越过测试点区域，从其后一格接着检查
                         }
 
                         //检查计算公式
@@ -182,9 +183,10 @@ namespace FenvoVel
                 savePath = testReportPath.Substring(0, testReportPath.LastIndexOf("\\") + 1);
 
                 //将打开的Excel保存在workbook实例里
-                FileStream file = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                workbook = new XSSFWorkbook(file);
-                file.Close();
+                using (FileStream file = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                {
+                    workbook = new XSSFWorkbook(file);
+                }
 
                 NPOI.SS.UserModel.ISheet Sheet = workbook.GetSheetAt(0);
                 for (int i = 0; i < st.Length; i++)
@@ -215,14 +217,16 @@ namespace FenvoVel
                     wb[i].SaveToFile(saveFile);
                 }
                 //也要保存一份完整的报告
-                FileStream fileOut = new FileStream(testReportPath, FileMode.Create);
-                workbook.Write(fileOut);
-                fileOut.Close();
+                using (FileStream fileOut = new FileStream(testReportPath, FileMode.Create))
+                {
+                    workbook.Write(fileOut);
+                }
 
                 rtn = true;
             }
-            catch
+            catch (Exception ex)
             {
+                Log.Write("GenerateReport fail: " + ex.Message, MsgType.Information);
                 rtn = false;
             }
 

@@ -52,7 +52,10 @@ namespace FenvoVel
         {
             int bitNum = 1;
             int iBaudRate;
-            int.TryParse(baudRate, out iBaudRate);
+            if (!int.TryParse(baudRate, out iBaudRate))
+            {
+                return;
+            }
 
             mSerialPort.BaudRate = iBaudRate;
 

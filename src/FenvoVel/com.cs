@@ -441,7 +441,7 @@ namespace FenvoVel
                                     state = HART_WAIT_ADDRESS;
                                     frame.delimeter = i;
                                     count = 0;
-                                    bChk ^= i;
+                                    bChk = i;
                                 }
                                 else
                                 {
