@@ -31,8 +31,8 @@ namespace ZentaNia
 
         /// <summary>
         /// Reads row 1 of the first sheet in column order matching mFieldHead; with no file, builds
-        /// a fresh workbook in memory and selects defaults. Any exception is swallowed, leaving
-        /// controls as they were.
+        /// a fresh workbook in memory and selects defaults. Any exception is shown, and the
+        /// controls keep what was read before it.
         /// </summary>
         public void LoadData(String path)
         {
@@ -44,10 +44,11 @@ namespace ZentaNia
                 {
                     // FileShare.ReadWrite lets the file open while another program holds it open
                     // for writing.
-                    FileStream fs = new FileStream(file, FileMode.Open
-                        , System.IO.FileAccess.Read, FileShare.ReadWrite);
-                    mIWorkbook = new NPOI.XSSF.UserModel.XSSFWorkbook(fs);
-                    fs.Close();
+                    using (FileStream fs = new FileStream(file, FileMode.Open
+                        , System.IO.FileAccess.Read, FileShare.ReadWrite))
+                    {
+                        mIWorkbook = new NPOI.XSSF.UserModel.XSSFWorkbook(fs);
+                    }
 
                     //读取参数
                     ISheet pISheet = mIWorkbook.GetSheetAt(0);
@@ -122,8 +123,9 @@ namespace ZentaNia
                     paramRetryNum.SelectedIndex = 1;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.ToString());
             }
         }
 
@@ -157,7 +159,8 @@ namespace ZentaNia
                 // below find a cell for every field.
                 if (pIRowData.LastCellNum < mFieldHead.Length)
                 {
-                    for (int i = pIRowData.LastCellNum; i < mFieldHead.Length; i++)
+                    // A new row has no cells, and LastCellNum is then -1.
+                    for (int i = Math.Max(0, (int)pIRowData.LastCellNum); i < mFieldHead.Length; i++)
                     {
                         pISheet.GetRow(0).CreateCell(i).SetCellValue(mFieldHead[i]);
                         pISheet.GetRow(1).CreateCell(i).SetCellValue("");
@@ -258,9 +261,10 @@ namespace ZentaNia
                 {
                     // FileMode.Create truncates the existing file, so a failure mid-write can
                     // leave it incomplete.
-                    FileStream fs = new FileStream(path + mFileName, FileMode.Create);
-                    mIWorkbook.Write(fs);
-                    fs.Close();
+                    using (FileStream fs = new FileStream(path + mFileName, FileMode.Create))
+                    {
+                        mIWorkbook.Write(fs);
+                    }
                 }
                 bRet = true;
             }

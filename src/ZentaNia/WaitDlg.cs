@@ -78,12 +78,13 @@ namespace ZentaNia
         {
             WaitDlg o = (WaitDlg)obj;
             // Shown from this thread, so the form belongs to it and the polling below needs no
-            // Invoke.
+            // Invoke; DoEvents pumps its messages, as this thread has no message loop.
             o.Show();
             while (true)
             {
                 if (Wait_Cartoon(obj))
                     break;
+                Application.DoEvents();
                 Thread.Sleep(100);
             }
         }

@@ -281,14 +281,15 @@ namespace ZentaNia
                     {
                         return;
                     }
+                    // A new run starts its time at zero; a resumed one keeps counting.
+                    mUsedSeconds = 0;
+                    barStatusTime.Caption = "用时: 0时0分";
                 }
 
                 if (TaskStart())
                 {
                     mObjTemplate.SaveData(mObjProject.mCurPrjPath);
 
-                    mUsedSeconds = 0;
-                    barStatusTime.Caption = "用时: 0时0分";
                     ChangeControlsStatus(mWorkInfo.curState);
                     workTimer.Start();
                     Log_AppendLog("--------------------------[开始测试]--------------------------", true);
@@ -363,13 +364,14 @@ namespace ZentaNia
         {
             string colName = testDataList.Columns[e.ColumnIndex].Name;
 
-            if (colName == "select")
+            // The header row has index -1.
+            if (colName == "select" && e.RowIndex >= 0)
             {
                 if (mWorkInfo.online[e.RowIndex])
                 {
                     DataRow dr = mTestDataTable.Rows[e.RowIndex];
 
-                    if (mWorkInfo.curState == 0)//未开始
+                    if (mWorkInfo.curState == 0 || mWorkInfo.curState == 4)//未开始，或扫描后未开始
                     {
                         mWorkInfo.select[e.RowIndex] = !mWorkInfo.select[e.RowIndex];
                     }

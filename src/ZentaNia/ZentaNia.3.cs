@@ -281,12 +281,12 @@ namespace ZentaNia
                         // Rounded to BIAS_POINT_NUM decimals, so averages and deviation checks
                         // work on the same precision that is shown.
                         mWorkInfo.ammeterCur = (float)Math.Round(value, Const.BIAS_POINT_NUM);
+                        mWorkInfo.ammeterErrCount = 0;
                         UpdateStatusBar(Const.CELL_INDEX_AMMETER, "万用表: " + mWorkInfo.ammeterCur.ToString(Const.BIAS_DOT_NUM));
                     }
                     else
                     {
-                        // Unlike the CPC thread below, this counter is never reset on a good read
-                        // here.
+                        // Like the CPC thread below, the counter is reset on a good read.
                         mWorkInfo.ammeterErrCount++;
                         TaskError("", "读万用表失败。请确认COM口选择是否正确，且未被其他应用占用。", ref mWorkInfo.ammeterErrCount);
                     }
@@ -788,13 +788,12 @@ namespace ZentaNia
         }
         void CurrentTrimWaitCurrent()
         {
-            // While still within currentDelay of the fixed-current command, the count is cleared
-            // and currentSteady is set. After that, this branch is skipped and sampling starts
-            // once the delay has passed.
+            // While still within currentDelay of the fixed-current command, the count is cleared.
+            // Once the delay has passed, currentSteady is set, this branch is skipped and
+            // sampling starts.
             if (!mWorkInfo.currentSteady && (Math.Abs(Common.GetTimeStampSeconds() - mWorkInfo.lastTimestamp) < PubData.Check.currentDelay))
             {// 电流还不稳
                 mWorkInfo.totalCnt = 0;		// 计数检查次数
-                mWorkInfo.currentSteady = true;		// 电流稳定标志
                 // 日夸记录
                 if (Math.Abs(Common.GetTimeStampSeconds() - mWorkInfo.lastLogTimestamp) >= Const.LOW_LOG_INTERVAL)
                 {
@@ -804,6 +803,7 @@ namespace ZentaNia
             }
             else
             {
+                mWorkInfo.currentSteady = true;		// 电流稳定标志
                 if (mWorkInfo.totalCnt < PubData.Check.currentCheckNum)
                 {// 未检查次数未达到设定值
                     // Takes one sample per currentInterval seconds until currentCheckNum samples

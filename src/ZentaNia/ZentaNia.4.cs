@@ -800,12 +800,13 @@ namespace ZentaNia
             try
             {
                 //测试结果文件
-                FileStream fstream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                // The workbook is fully read from the stream before it is closed. The file is
-                // opened with FileShare.ReadWrite so it can still be read while another program
-                // has it open.
-                workbook = new XSSFWorkbook(fstream);
-                fstream.Close();
+                using (FileStream fstream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                {
+                    // The workbook is fully read from the stream before it is closed. The file is
+                    // opened with FileShare.ReadWrite so it can still be read while another program
+                    // has it open.
+                    workbook = new XSSFWorkbook(fstream);
+                }
                 mTestDataTable.Rows.Clear();
 
                 //获取第一个工作表

@@ -63,9 +63,9 @@ namespace ZentaNia
                 Log_AppendLog("出厂测试完成，生成结果文件：" + strPathFile, true);
                 mObjTemplate.SetReportPath(strPathFile);
             }
-            catch 
+            catch (Exception ex)
             {
-                
+                Log_AppendLog("生成结果文件失败：" + strPathFile + "，" + ex.Message, true);
             }
         }
         #region 防止电脑睡眠
@@ -185,12 +185,16 @@ namespace ZentaNia
                         UPGRADE_VERCODE_KEY, mRunDir + mIniName_);
                     if (updateVersionLocal < updateVersionNet)
                     {
-                        Upgrade.Download(mUpgradeExeUrl, mUpgradeName, mRunDir, mUpgradeName);
-                        Profile.WriteIntValue(INI_VER_SECTION, UPGRADE_VERCODE_KEY,
-                            updateVersionNet, mRunDir + mIniName);
-                        Profile.WriteStringValue(INI_VER_SECTION, UPGRADE_VERNAME_KEY,
-                            Profile.ReadStringValue(INI_VER_SECTION, UPGRADE_VERNAME_KEY, mRunDir + mIniName_),
-                            mRunDir + mIniName);
+                        // The local code is raised only once the updater has arrived, so a
+                        // failed download is tried again at the next check.
+                        if (Upgrade.Download(mUpgradeExeUrl, mUpgradeName, mRunDir, mUpgradeName))
+                        {
+                            Profile.WriteIntValue(INI_VER_SECTION, UPGRADE_VERCODE_KEY,
+                                updateVersionNet, mRunDir + mIniName);
+                            Profile.WriteStringValue(INI_VER_SECTION, UPGRADE_VERNAME_KEY,
+                                Profile.ReadStringValue(INI_VER_SECTION, UPGRADE_VERNAME_KEY, mRunDir + mIniName_),
+                                mRunDir + mIniName);
+                        }
                     }
                     int localVersion = 4;
                     int netVersion = Profile.ReadIntValue(INI_VER_SECTION,

@@ -624,10 +624,15 @@ namespace ZentaNia
 
         private void Application_Exit()
         {
+            // The closing handler asks first; No keeps the window and the program running.
+            Close();
+            if (Visible)
+            {
+                return;
+            }
             ResotreSleep();
             Hide();
             FenvoVel.Log.Dispose();
-            Close();
             Dispose(true);
 
             Application.Exit();
