@@ -22,11 +22,12 @@ namespace FenvoVel
                 // 创建 WebRequest 对象和 WebResponse 对象
                 HttpWebRequest HttpWebRequestObj = (HttpWebRequest)WebRequest.Create(updateUrl);
                 HttpWebRequestObj.Timeout = 2000;
-                HttpWebResponse HttpWebResponseObj = (HttpWebResponse)HttpWebRequestObj.GetResponse();
+                // using: released on a failure too, or the connections run out and later checks hang
+                using HttpWebResponse HttpWebResponseObj = (HttpWebResponse)HttpWebRequestObj.GetResponse();
                 // 获取远程文件数据流
                 Stream Stream1 = HttpWebResponseObj.GetResponseStream();
                 // 创建本地文件数据流
-                Stream Stream2 = new FileStream(saveFile, FileMode.Create);
+                using Stream Stream2 = new FileStream(saveFile, FileMode.Create);
 
                 int ReadLength = Stream1.Read(ReadBuffer, 0, ReadBuffer.Length);
                 while (ReadLength > 0)
