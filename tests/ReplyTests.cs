@@ -89,6 +89,20 @@ namespace Tests
     /// </summary>
     public class ReplyTests
     {
+        static void InCommaCulture(Action action)
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
         [Fact]
         public void MeterReadingComesFromItsOwnReplyAndMustParse()
         {
@@ -107,17 +121,8 @@ namespace Tests
 
                 // the meter's decimal point is read the same under a comma culture
                 reply = "+1.20000000E-02\r\n";
-                CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-                try
-                {
-                    Assert.True(Ammeter_34401A.ReadCurrent(line.Uart, out current));
-                    Assert.Equal(12f, current, 3);
-                }
-                finally
-                {
-                    Thread.CurrentThread.CurrentCulture = culture;
-                }
+                InCommaCulture(() => Assert.True(Ammeter_34401A.ReadCurrent(line.Uart, out current)));
+                Assert.Equal(12f, current, 3);
             }
         }
 
@@ -134,17 +139,8 @@ namespace Tests
                 Assert.True(pass);
 
                 // the setpoint goes out with a decimal point under a comma culture
-                CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-                try
-                {
-                    Assert.True(PresGen_CPC.SetPressure(line.Uart, 12.5f));
-                    Assert.Contains("Setpt 12.50000", line.Sent);
-                }
-                finally
-                {
-                    Thread.CurrentThread.CurrentCulture = culture;
-                }
+                InCommaCulture(() => Assert.True(PresGen_CPC.SetPressure(line.Uart, 12.5f)));
+                Assert.Contains("Setpt 12.50000", line.Sent);
 
                 // the ConST860 echoes the query before the value
                 float p;
