@@ -13,7 +13,7 @@ namespace FenvoVel
         {
             try
             {
-                FtpClient conn = new FtpClient("ftp://upload.example/");
+                using FtpClient conn = new FtpClient("ftp://upload.example/");
                 conn.Credentials = new System.Net.NetworkCredential("FTP_USER_PLACEHOLDER", "FTP_PASSWORD_PLACEHOLDER");
 
                 conn.UploadFile(localPath, "Calibration/" + System.IO.Path.GetFileName(localPath));
