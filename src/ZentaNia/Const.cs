@@ -2,14 +2,10 @@ namespace ZentaNia
 {
     /// <summary>
     /// 文件名：Const.cs
-    /// 文件功能描述：工作状态、任务、任务步骤等常量
+    /// 文件功能描述：任务、任务步骤等常量
     /// </summary>
     public class Const
     {
-        // 工作状态
-        public const int TASK_RUN = 1;
-        public const int TASK_PAUSE = 2;
-
         // 任务，顺序与 mTaskName 一致
         public const int TASK_PREWRITE = 0;
         public const int TASK_4mA = 1;

@@ -47,7 +47,7 @@ namespace ZentaNia
         {
             switch (curState)
             {
-                case 0://空闲
+                case WORK_STATUS_STOP://空闲
                     #region 按钮状态
                     barBtnScan.Enabled = true;
                     barBtnStart.Enabled = false;
@@ -63,7 +63,7 @@ namespace ZentaNia
                     mObjParam.ChangeControlsStatus(true);
                     break;
 
-                case 1://运行
+                case WORK_STATUS_START://运行
                     #region 按钮状态
                     barBtnScan.Enabled = false;
                     barBtnStart.Enabled = false;
@@ -79,7 +79,7 @@ namespace ZentaNia
                     mObjParam.ChangeControlsStatus(false);
                     break;
 
-                case 2://暂停
+                case WORK_STATUS_PAUSE://暂停
                     #region 按钮状态
                     barBtnScan.Enabled = false;
                     barBtnStart.Enabled = true;
@@ -94,7 +94,7 @@ namespace ZentaNia
                     mObjDevice.ChangeControlsStatus(true);
                     break;
 
-                case 3://扫描
+                case WORK_STATUS_SCAN://扫描
                     #region 按钮状态
                     barBtnScan.Enabled = false;
                     barBtnStart.Enabled = false;
@@ -110,7 +110,7 @@ namespace ZentaNia
                     mObjParam.ChangeControlsStatus(false);
                     break;
 
-                case 4://结束
+                case WORK_STATUS_SCANED://结束
                     #region 按钮状态
                     barBtnScan.Enabled = true;
                     barBtnStart.Enabled = true;
@@ -226,7 +226,7 @@ namespace ZentaNia
                 logTitle.Visible = true;
                 log.Visible = true;
 
-                mWorkInfo.curState = 3;
+                mWorkInfo.curState = WORK_STATUS_SCAN;
                 ChangeControlsStatus(mWorkInfo.curState);
                 TestDataTableInit();
                 //首先执行扫描本体
@@ -243,7 +243,7 @@ namespace ZentaNia
                     {
                         TaskScanDevice(idx);
                         FenvoVel.Common.COM_Sleep(50);
-                        if (mWorkInfo.curState == 0)
+                        if (mWorkInfo.curState == WORK_STATUS_STOP)
                         {
                             idx++;
                             break;
@@ -255,7 +255,7 @@ namespace ZentaNia
                 {
                     mWorkInfo.select[idx] = false;
                 }
-                mWorkInfo.curState = 4;
+                mWorkInfo.curState = WORK_STATUS_SCANED;
                 ChangeControlsStatus(mWorkInfo.curState);
             }
         }
@@ -272,7 +272,7 @@ namespace ZentaNia
             }
             else
             {
-                if (mWorkInfo.curState == 4)
+                if (mWorkInfo.curState == WORK_STATUS_SCANED)
                 {
                     Information fInfo = new Information(this, mObjParam);
                     fInfo.ShowDialog();
@@ -307,7 +307,7 @@ namespace ZentaNia
 
         private void barOptPause_ItemClick(object sender, ItemClickEventArgs e)
         {
-            if (mWorkInfo.curState == 1)
+            if (mWorkInfo.curState == WORK_STATUS_START)
             {
                 workTimer.Stop();
                 TaskPause();
@@ -317,7 +317,7 @@ namespace ZentaNia
 
         private void barOptStop_ItemClick(object sender, ItemClickEventArgs e)
         {
-            if (mWorkInfo.curState != 0)
+            if (mWorkInfo.curState != WORK_STATUS_STOP)
             {
                 barBtnStop.Enabled = false;
                 if (DialogResult.Yes == MessageBox.Show("确定停止吗？", "询问", MessageBoxButtons.YesNo, MessageBoxIcon.Question))
@@ -371,11 +371,11 @@ namespace ZentaNia
                 {
                     DataRow dr = mTestDataTable.Rows[e.RowIndex];
 
-                    if (mWorkInfo.curState == 0 || mWorkInfo.curState == 4)//未开始，或扫描后未开始
+                    if (mWorkInfo.curState == WORK_STATUS_STOP || mWorkInfo.curState == WORK_STATUS_SCANED)//未开始，或扫描后未开始
                     {
                         mWorkInfo.select[e.RowIndex] = !mWorkInfo.select[e.RowIndex];
                     }
-                    else if (mWorkInfo.curState == 2)//暂停状态，选中的变送器不在测试
+                    else if (mWorkInfo.curState == WORK_STATUS_PAUSE)//暂停状态，选中的变送器不在测试
                     {
                         if (mWorkInfo.select[e.RowIndex])
                         {
@@ -421,7 +421,7 @@ namespace ZentaNia
         private void TaskInit()
         {
             mWorkInfo = new WorkInfo();
-            mWorkInfo.curState = 0;
+            mWorkInfo.curState = WORK_STATUS_STOP;
             mWorkInfo.mfrID = new byte[FenvoVel.PubData.DEVICE_MAX_NUM];
 
             mWorkInfo.select = new bool[FenvoVel.PubData.DEVICE_MAX_NUM];
@@ -453,7 +453,7 @@ namespace ZentaNia
         /// <returns>启动成功返回true</returns>
         private bool TaskStart()
         {
-            if (mWorkInfo.curState == 4)
+            if (mWorkInfo.curState == WORK_STATUS_SCANED)
             {
                 WaitDlg waitDlg = new WaitDlg("正在启动...");
                 waitDlg.Wait_Start(waitDlg);
@@ -505,7 +505,7 @@ namespace ZentaNia
 
                 waitDlg.Wait_End();
             }
-            else if (mWorkInfo.curState == 2)
+            else if (mWorkInfo.curState == WORK_STATUS_PAUSE)
             {
                 //暂停期间当前通道被取消，需切换到下一通道
                 if (!mWorkInfo.select[mWorkInfo.devIdx])
@@ -515,7 +515,7 @@ namespace ZentaNia
             }
 
             mTaskError = false;
-            mWorkInfo.curState = 1;
+            mWorkInfo.curState = WORK_STATUS_START;
             FenvoVel.CtrlBoard.SetAlarmLedStatus(FenvoVel.PubData.DevUart.chCtrl, FenvoVel.PubData.DevType.chCtrl, false, false, true, false);
             return true;
         }
@@ -526,7 +526,7 @@ namespace ZentaNia
         private void TaskPause()
         {
             mTaskError = false;
-            mWorkInfo.curState = 2;
+            mWorkInfo.curState = WORK_STATUS_PAUSE;
             Log_AppendLog("----------- 已暂停 -----------", true);
         }
 
@@ -538,7 +538,7 @@ namespace ZentaNia
             mTaskError = false;
             logTitle.Text = "运行日志";
             logTitle.BackColor = SystemColors.ActiveCaption;
-            mWorkInfo.curState = 0;
+            mWorkInfo.curState = WORK_STATUS_STOP;
             FenvoVel.CtrlBoard.SetAlarmLedStatus(FenvoVel.PubData.DevUart.chCtrl, FenvoVel.PubData.DevType.chCtrl, false, false, false, false);
             Log_AppendLog("----------- 已停止 -----------", true);
         }
@@ -555,12 +555,12 @@ namespace ZentaNia
             Log_AppendLog(logStr + "----------" + errTip + ", -CH: " + (mWorkInfo.devIdx + 1).ToString(), true);
             mTaskError = true;
 
-            if (mWorkInfo.curState == 1)
+            if (mWorkInfo.curState == WORK_STATUS_START)
             {
                 if (errCount >= 3)
                 {
                     errCount = 0;
-                    mWorkInfo.curState = 2;
+                    mWorkInfo.curState = WORK_STATUS_PAUSE;
                     UpdateErrTip(errTip);
                     workTimer.Stop();
                 }
@@ -681,7 +681,7 @@ namespace ZentaNia
 
             if (nextIdx == FenvoVel.PubData.deviceNum)
             {
-                mWorkInfo.curState = 2;
+                mWorkInfo.curState = WORK_STATUS_PAUSE;
                 UpdateErrTip("！！！！没有可用通道，暂停！！！！");
                 workTimer.Stop();
                 return false;
@@ -737,7 +737,7 @@ namespace ZentaNia
             ReportCalcMistake();
             ReportSaveReport(mObjProject.mCurPrjPath);
 
-            mWorkInfo.curState = 0;
+            mWorkInfo.curState = WORK_STATUS_STOP;
             UpdateDataTable(0, null, null, true);
         }
 

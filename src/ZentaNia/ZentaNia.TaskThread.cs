@@ -26,7 +26,7 @@ namespace ZentaNia
             // to the idle branch below.
             while (!mTaskEnd)
             {
-                if(mWorkInfo.curState == Const.TASK_RUN)
+                if(mWorkInfo.curState == WORK_STATUS_START)
                 {// 任务执行中
                     // 比较上一次切换通道是否成功，成功则此处进行现场非主变送器读数，用于判断现场主变送器当前故障状态
                     if (!TaskSwitchChannel())
@@ -242,7 +242,7 @@ namespace ZentaNia
                 {    // 当前状态为暂停或停止			
                     // An error raised while running pauses the task. The alarm LED then flashes
                     // with a beep about every 2.5 seconds until the user acts.
-                    if (mTaskError && (mWorkInfo.curState == Const.TASK_PAUSE))
+                    if (mTaskError && (mWorkInfo.curState == WORK_STATUS_PAUSE))
                     {
                         // The last flag turns the alarm output on and line 221 turns it off again.
                         // All other flags stay the same.
@@ -271,7 +271,7 @@ namespace ZentaNia
             float value = 0;
             while (!mTaskEnd)
             {
-                if (mWorkInfo.curState == Const.TASK_RUN)
+                if (mWorkInfo.curState == WORK_STATUS_START)
                 {// 任务执行中
                     // The latest reading is stored in mWorkInfo.ammeterCur. The task thread
                     // samples it, so the trim and test steps see at best one reading per poll
@@ -312,7 +312,7 @@ namespace ZentaNia
             float value = 0;
             while (!mTaskEnd)
             {
-                if (mWorkInfo.curState == Const.TASK_RUN)
+                if (mWorkInfo.curState == WORK_STATUS_START)
                 {// 任务执行中
                     if (PressureCtrl.GetPressure(PubData.DevUart.presCtrl, PubData.DevType.presCtrl, out value))
                     {
