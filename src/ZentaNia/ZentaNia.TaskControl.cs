@@ -482,12 +482,12 @@ namespace ZentaNia
                     return false;
                 }
 
-                mWorkInfo.curTask = 0;
-                mWorkInfo.curTaskStep = 0;
+                mWorkInfo.curTask = Const.TASK_PREWRITE;
+                mWorkInfo.curTaskStep = Const.TASK_READY;
                 mWorkInfo.bSwNextChannel = false;
                 mWorkInfo.devIdx = 0;
                 mWorkInfo.presIdx = 0;
-                mWorkInfo.direction = 0;
+                mWorkInfo.direction = Const.TEST_DIR_UP;
                 mWorkInfo.lastValveState = 0;
                 mWorkInfo.currentSteady = false;
                 mWorkInfo.totalCnt = 0;
@@ -498,7 +498,7 @@ namespace ZentaNia
                 {
                     if (mWorkInfo.select[mWorkInfo.devIdx])
                     {
-                        FenvoVel.CtrlBoard.SwitchDevChannel(FenvoVel.PubData.DevUart.chCtrl, FenvoVel.PubData.DevType.chCtrl, mWorkInfo.devIdx, 32);
+                        FenvoVel.CtrlBoard.SwitchDevChannel(FenvoVel.PubData.DevUart.chCtrl, FenvoVel.PubData.DevType.chCtrl, mWorkInfo.devIdx, Const.CHANNEL_TYPE_IIC);
                         break;
                     }
                 }
@@ -582,7 +582,7 @@ namespace ZentaNia
             }
 
             Log_AppendLog("[切换通道]->" + (ch + 1).ToString(), true);
-            if (FenvoVel.CtrlBoard.SwitchDevChannel(FenvoVel.PubData.DevUart.chCtrl, FenvoVel.PubData.DevType.chCtrl, ch, 32))
+            if (FenvoVel.CtrlBoard.SwitchDevChannel(FenvoVel.PubData.DevUart.chCtrl, FenvoVel.PubData.DevType.chCtrl, ch, Const.CHANNEL_TYPE_IIC))
             {
                 mWorkInfo.ctrlBoxErrCount = 0;
                 mWorkInfo.devIdx = ch;
@@ -612,7 +612,7 @@ namespace ZentaNia
             }
 
             Log_AppendLog("[切换通道]->" + (ch + 1).ToString(), true);
-            if (FenvoVel.CtrlBoard.SwitchDevChannel(FenvoVel.PubData.DevUart.chCtrl, FenvoVel.PubData.DevType.chCtrl, ch, 32))
+            if (FenvoVel.CtrlBoard.SwitchDevChannel(FenvoVel.PubData.DevUart.chCtrl, FenvoVel.PubData.DevType.chCtrl, ch, Const.CHANNEL_TYPE_IIC))
             {
                 mWorkInfo.ctrlBoxErrCount = 0;
                 bRet = true;
@@ -636,7 +636,7 @@ namespace ZentaNia
             {
                 Log_AppendLog(mTaskName[mWorkInfo.curTask] + "-----------------完成-----------------", true);
                 mWorkInfo.curTask++;
-                mWorkInfo.curTaskStep = 0;
+                mWorkInfo.curTaskStep = Const.TASK_READY;
                 UpdateDataTable(mWorkInfo.devIdx, null, null, false);
             }
         }
@@ -688,7 +688,7 @@ namespace ZentaNia
             }
 
             Log_AppendLog("[切换通道]->" + (nextIdx + 1).ToString(), true);
-            if (FenvoVel.CtrlBoard.SwitchDevChannel(FenvoVel.PubData.DevUart.chCtrl, FenvoVel.PubData.DevType.chCtrl, nextIdx, 32))
+            if (FenvoVel.CtrlBoard.SwitchDevChannel(FenvoVel.PubData.DevUart.chCtrl, FenvoVel.PubData.DevType.chCtrl, nextIdx, Const.CHANNEL_TYPE_IIC))
             {
                 mWorkInfo.bSwNextChannel = false;
                 mWorkInfo.devIdx = nextIdx;
@@ -696,21 +696,21 @@ namespace ZentaNia
 
                 switch (mWorkInfo.curTask)
                 {
-                    case 0:
-                    case 1:
-                    case 2:
-                    case 3:
-                    case 4:
-                    case 5:
-                    case 7:
+                    case Const.TASK_PREWRITE:
+                    case Const.TASK_4mA:
+                    case Const.TASK_20mA:
+                    case Const.TASK_PV_ZERO:
+                    case Const.TASK_LOWER_TRIM:
+                    case Const.TASK_UPPER_TRIM:
+                    case Const.TASK_WRITE_PARAM:
                         UpdateTaskStep(bIsLastCh);
                         break;
 
-                    case 6:
+                    case Const.TASK_FCTY_TEST:
                         TaskFactoryTestChangeCh(bIsLastCh);
                         break;
 
-                    case 8:
+                    case Const.TASK_COMPLETE:
                         break;
                 }
                 mWorkInfo.ctrlBoxErrCount = 0;

@@ -49,16 +49,6 @@ namespace ZentaNia
         const int WORK_STATUS_SCAN = 3;
         const int WORK_STATUS_SCANED = 4;
 
-        const int FTEST_PRE_WRITE = 0;
-        const int TASK_4mA_TRIM = 1;
-        const int TASK_20mA_TRIM = 2;
-        const int TASK_PV_ZERO = 3;
-        const int TASK_LOWER_TRIM = 4;
-        const int TASK_UPPER_TRIM = 5;
-        const int TASK_FACTORY_TEST = 6;
-        const int TASK_WRITE_PARAM = 7;
-        const int TASK_COMPLETE = 8;
-
         const int TASK_STEP_SET = 0;
         const int TASK_STEP_WAIT = 1;
         const int TASK_STEP_DO = 2;
