@@ -30,13 +30,13 @@ namespace ZentaNia
             // result. True is returned only when fixed current mode has been left.
             switch (mWorkInfo.curTaskStep)
             {
-                case 0://设置电流
+                case TASK_STEP_SET://设置电流
                     CurrentTrimFixCurrent(devIdx, PubData.CURRENT_4MA);
                     break;
-                case 1:
+                case TASK_STEP_WAIT:
                     CurrentTrimWaitCurrent();
                     break;
-                case 2://设置.000微调电流
+                case TASK_STEP_DO://设置.000微调电流
                     // Averages the readings collected in step 1. The average is what the ammeter
                     // measured, and it is sent to the device as the actual output at the fixed 4
                     // mA.
@@ -55,7 +55,7 @@ namespace ZentaNia
                         Log_AppendLog("通道[" + (devIdx + 1) + "]->[4mA微调]->失败");
                     }
                     break;
-                case 3:
+                case TASK_STEP_CHECK:
                     // Step 3 keeps rechecking until the retry limit is reached, then leaves fixed
                     // current mode. A failed exit returns false, so the exit is tried again on the
                     // next tick.
@@ -71,7 +71,7 @@ namespace ZentaNia
                         {
                             Log_AppendLog("通道[" + (devIdx + 1) + "]->退出固定电流成功");
                             mWorkInfo.totalCnt = 0;
-                            mWorkInfo.curTaskStep = 0;
+                            mWorkInfo.curTaskStep = TASK_STEP_SET;
                             bRet = true;
                         }
                         else
@@ -97,13 +97,13 @@ namespace ZentaNia
             // Same sequence as the 4 mA trim, but the trim is sent with command 46 at 20 mA.
             switch (mWorkInfo.curTaskStep)
             {
-                case 0://设置电流
+                case TASK_STEP_SET://设置电流
                     CurrentTrimFixCurrent(devIdx, PubData.CURRENT_20MA);
                     break;
-                case 1:
+                case TASK_STEP_WAIT:
                     CurrentTrimWaitCurrent();
                     break;
-                case 2://设置.000微调电流
+                case TASK_STEP_DO://设置.000微调电流
                     float avgValue = Common.CalcAvageValue(mWorkInfo.currents, mWorkInfo.totalCnt);
                     if (HartCmd46(PubData.DevUart.hart, mWorkInfo.longAddr[devIdx], avgValue))
                     {
@@ -117,7 +117,7 @@ namespace ZentaNia
                         Log_AppendLog("通道[" + (devIdx + 1) + "]->[20mA微调]->失败");
                     }
                     break;
-                case 3:
+                case TASK_STEP_CHECK:
                     if (mWorkInfo.retryNum < PubData.Param.retryNum)
                     {
                         bRet = CurrentTrimCheck(devIdx, PubData.CURRENT_20MA);
@@ -129,7 +129,7 @@ namespace ZentaNia
                         {
                             Log_AppendLog("通道[" + (devIdx + 1) + "]->退出固定电流成功");
                             mWorkInfo.totalCnt = 0;
-                            mWorkInfo.curTaskStep = 0;
+                            mWorkInfo.curTaskStep = TASK_STEP_SET;
                             bRet = true;
                         }
                         else
@@ -273,7 +273,7 @@ namespace ZentaNia
                 {
                     Log_AppendLog("通道[" + (devIdx + 1) + "]->微调成功");
                     mWorkInfo.totalCnt = 0;
-                    mWorkInfo.curTaskStep = 0;
+                    mWorkInfo.curTaskStep = TASK_STEP_SET;
                     bRet = true;
                 }
                 else
@@ -282,7 +282,7 @@ namespace ZentaNia
                     mWorkInfo.retryNum++;
                     // On a retry the step goes back to 1, not 0, so the set point is not sent
                     // again and the count only restarts after the current interval.
-                    mWorkInfo.curTaskStep = 1;  //重新开始本轮测试
+                    mWorkInfo.curTaskStep = TASK_STEP_WAIT;  //重新开始本轮测试
                     mWorkInfo.lastTimestamp = Common.GetTimeStampSeconds();
                     Log_AppendLog("通道[" + (devIdx + 1) + "]->微调后偏差太大，重试：" + mWorkInfo.retryNum);
                 }
@@ -304,19 +304,19 @@ namespace ZentaNia
 
             switch (mWorkInfo.curTaskStep)
             {
-                case 0://设置目标压力
+                case TASK_STEP_SET://设置目标压力
                     Log_AppendLog("[PV调零]->设置压力0.000");
                     // The return value is ignored. On failure curTaskStep is not advanced, so step
                     // 0 simply repeats.
                     SensorTrimSetPressure(0);
                     break;
-                case 1://等待压力稳定
+                case TASK_STEP_WAIT://等待压力稳定
                     if (SensorTrimWaitPress(0))
                     {
                         mWorkInfo.curTaskStep++;
                     }
                     break;
-                case 2://PV调零
+                case TASK_STEP_DO://PV调零
                     if (HartCmd43(PubData.DevUart.hart, mWorkInfo.longAddr[devIdx]))
                     {
                         Log_AppendLog("通道[" + (devIdx + 1) + "]->[PV调零]->成功");
@@ -329,7 +329,7 @@ namespace ZentaNia
                         Log_AppendLog("通道[" + (devIdx + 1) + "]->[PV调零]->失败");
                     }
                     break;
-                case 3://检查微调结果
+                case TASK_STEP_CHECK://检查微调结果
                     if (mWorkInfo.retryNum < PubData.Param.retryNum)
                     {
                         //这里的4.000 和 20.000是传感器校准点的电流值
@@ -345,7 +345,7 @@ namespace ZentaNia
                         // Finishing resets the step to 1, not 0, so a following device on this
                         // point starts by waiting for stability instead of sending the set point
                         // again.
-                        mWorkInfo.curTaskStep = 1;
+                        mWorkInfo.curTaskStep = TASK_STEP_WAIT;
                         bRet = true;
                     }
                     break;
@@ -365,17 +365,17 @@ namespace ZentaNia
 
             switch (mWorkInfo.curTaskStep)
             {
-                case 0://设置目标压力
+                case TASK_STEP_SET://设置目标压力
                     Log_AppendLog("[低点微调]->设置压力" + PubData.Param.lowerTrimVal);
                     SensorTrimSetPressure(PubData.Param.lowerTrimVal);
                     break;
-                case 1://等待压力稳定
+                case TASK_STEP_WAIT://等待压力稳定
                     if (SensorTrimWaitPress(PubData.Param.lowerTrimVal))
                     {
                         mWorkInfo.curTaskStep++;
                     }
                     break;
-                case 2://设置微调压力
+                case TASK_STEP_DO://设置微调压力
                     // Devices whose mfrID is 248 take the configured trim value through command
                     // 152. All others get the average of the collected pressures through command
                     // 131, together with the pressure unit.
@@ -412,7 +412,7 @@ namespace ZentaNia
                         }
                     }
                     break;
-                case 3://检查微调结果
+                case TASK_STEP_CHECK://检查微调结果
                     if (mWorkInfo.retryNum < PubData.Param.retryNum)
                     {
                         //这里的4.000 和 20.000是传感器校准点的电流值
@@ -424,7 +424,7 @@ namespace ZentaNia
                         Log_AppendLog("通道[" + (devIdx + 1) + "]->[低点微调]完成");
                         mWorkInfo.totalCnt = 0;
                         mWorkInfo.retryNum = 0;
-                        mWorkInfo.curTaskStep = 1;
+                        mWorkInfo.curTaskStep = TASK_STEP_WAIT;
                         bRet = true;
                     }
                     break;
@@ -444,17 +444,17 @@ namespace ZentaNia
 
             switch (mWorkInfo.curTaskStep)
             {
-                case 0://设置目标压力
+                case TASK_STEP_SET://设置目标压力
                     Log_AppendLog("[高点微调]->设置压力" + PubData.Param.upperTrimVal);
                     SensorTrimSetPressure(PubData.Param.upperTrimVal);
                     break;
-                case 1://等待压力稳定
+                case TASK_STEP_WAIT://等待压力稳定
                     if (SensorTrimWaitPress(PubData.Param.upperTrimVal))
                     {
                         mWorkInfo.curTaskStep++;
                     }
                     break;
-                case 2://设置微调压力
+                case TASK_STEP_DO://设置微调压力
                     // Devices whose mfrID is 248 use command 151 with the configured value. All
                     // others use command 130 with the averaged pressure and the unit.
                     if (mWorkInfo.mfrID[devIdx] == 248)//指定厂商的变送器
@@ -488,7 +488,7 @@ namespace ZentaNia
                         }
                     }
                     break;
-                case 3://检查微调结果
+                case TASK_STEP_CHECK://检查微调结果
                     if (mWorkInfo.retryNum < PubData.Param.retryNum)
                     {
                         //这里的4.000 和 20.000是传感器校准点的电流值
@@ -500,7 +500,7 @@ namespace ZentaNia
                         Log_AppendLog("通道[" + (devIdx + 1) + "]->[高点微调]完成");
                         mWorkInfo.totalCnt = 0;
                         mWorkInfo.retryNum = 0;
-                        mWorkInfo.curTaskStep = 1;
+                        mWorkInfo.curTaskStep = TASK_STEP_WAIT;
                         bRet = true;
                     }
                     break;
