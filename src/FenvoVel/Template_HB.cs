@@ -143,7 +143,7 @@ namespace FenvoVel
                             {
                                 datarow = testDataTable.Rows[j];
                                 col = firstcol;
-                                for (int k = 0; k < 5; k++)
+                                for (int k = 0; k < PubData.FACTORY_TEST_PRESS_NUM; k++)
                                 {
                                     float.TryParse(datarow["P" + (k + 1)].ToString(), out fVar);
                                     st[j].Rows[i].Columns[col].Value = fVar.ToString();

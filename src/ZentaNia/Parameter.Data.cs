@@ -228,7 +228,7 @@ namespace ZentaNia
                 {
                     // testPoint must already hold all five values parsed above, so this loop stays
                     // after them.
-                    PubData.Param.current[i] = 4 + 16 * ((PubData.Param.testPoint[i] - PubData.Param.testLower) / (PubData.Param.testUpper - PubData.Param.testLower));
+                    PubData.Param.current[i] = PubData.CURRENT_4MA + 16 * ((PubData.Param.testPoint[i] - PubData.Param.testLower) / (PubData.Param.testUpper - PubData.Param.testLower));
                 }
 
                 PubData.Param.writeParam = paramWriteParam.Checked;

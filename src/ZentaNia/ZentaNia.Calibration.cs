@@ -267,7 +267,7 @@ namespace ZentaNia
             {
                 float avgValue = Common.CalcAvageValue(mWorkInfo.currents, mWorkInfo.totalCnt);
                 //这里的PubData.Param.deviation换算成实际精度，应该是实际精度的一半，所以这里直接乘16
-                float fPrec = (float)Math.Round(Math.Abs(avgValue - fDstCurrent), 3);
+                float fPrec = (float)Math.Round(Math.Abs(avgValue - fDstCurrent), Const.BIAS_POINT_NUM);
                 Log_AppendLog("微调后，电流误差：" + fPrec.ToString("F3"));
                 if (fPrec <= PubData.Param.deviation * 16)
                 {
@@ -379,7 +379,7 @@ namespace ZentaNia
                     // Devices whose mfrID is 248 take the configured trim value through command
                     // 152. All others get the average of the collected pressures through command
                     // 131, together with the pressure unit.
-                    if (mWorkInfo.mfrID[devIdx] == 248)//指定厂商的变送器
+                    if (mWorkInfo.mfrID[devIdx] == PubData.MFR_ZENTANIA_ID)//指定厂商的变送器
                     {
                         float fTrimVal = PubData.Param.lowerTrimVal;
                         if (HartCmd152(PubData.DevUart.hart, mWorkInfo.longAddr[devIdx], fTrimVal))
@@ -457,7 +457,7 @@ namespace ZentaNia
                 case TASK_STEP_DO://设置微调压力
                     // Devices whose mfrID is 248 use command 151 with the configured value. All
                     // others use command 130 with the averaged pressure and the unit.
-                    if (mWorkInfo.mfrID[devIdx] == 248)//指定厂商的变送器
+                    if (mWorkInfo.mfrID[devIdx] == PubData.MFR_ZENTANIA_ID)//指定厂商的变送器
                     {
                         float fTrimVal = PubData.Param.upperTrimVal;
                         if (HartCmd151(PubData.DevUart.hart, mWorkInfo.longAddr[devIdx], fTrimVal))
@@ -520,7 +520,7 @@ namespace ZentaNia
         public static bool HartCmd0(Uart uart, byte pollAddr = 0)
         {
             bool bRet = false;
-            bRet = Hart.DoCommand(uart, pollAddr, 0, null, 0, 2);
+            bRet = Hart.DoCommand(uart, pollAddr, PubData.HartCmd.Scan, null, 0, 2);
             return bRet;
         }
 
@@ -572,7 +572,7 @@ namespace ZentaNia
 
             // Packs the message into 24 bytes of the shared buffer.
             Hart.HART_PutPackedASCII(mHartDataBuf, 0, PubData.Param.msg, 24);
-            bRet = Hart.DoCommand(uart, longAddr, 17, mHartDataBuf, 24, 2);
+            bRet = Hart.DoCommand(uart, longAddr, PubData.HartCmd.WrMsg, mHartDataBuf, 24, 2);
             return bRet;
         }
 
@@ -598,7 +598,7 @@ namespace ZentaNia
             Hart.HART_PutDate(mHartDataBuf, tmpLen, PubData.Param.date);
             tmpLen += 3;
 
-            bRet = Hart.DoCommand(uart, longAddr, 18, mHartDataBuf, tmpLen, 2);
+            bRet = Hart.DoCommand(uart, longAddr, PubData.HartCmd.WrTag, mHartDataBuf, tmpLen, 2);
             return bRet;
         }
 
@@ -621,7 +621,7 @@ namespace ZentaNia
             Hart.HART_PutFloat(mHartDataBuf, 1, URV);
             Hart.HART_PutFloat(mHartDataBuf, 5, LRV);
 
-            bRet = Hart.DoCommand(uart, longAddr, 35, mHartDataBuf, 9, 2);
+            bRet = Hart.DoCommand(uart, longAddr, PubData.HartCmd.WrRange, mHartDataBuf, 9, 2);
             return bRet;
         }
         public static bool HartCmd35(Uart uart, byte[] longAddr)
@@ -636,7 +636,7 @@ namespace ZentaNia
             Hart.HART_PutFloat(mHartDataBuf, tmpLen, PubData.Param.LRV);
             tmpLen += 4;
 
-            bRet = Hart.DoCommand(uart, longAddr, 35, mHartDataBuf, tmpLen, 2);
+            bRet = Hart.DoCommand(uart, longAddr, PubData.HartCmd.WrRange, mHartDataBuf, tmpLen, 2);
             return bRet;
         }
 
@@ -652,7 +652,7 @@ namespace ZentaNia
             // All command builders share the static mHartDataBuf, so two commands must not be
             // built at the same time.
             Hart.HART_PutFloat(mHartDataBuf, 0, fCurrent);
-            bRet = Hart.DoCommand(uart, longAddr, 40, mHartDataBuf, 4, 2);
+            bRet = Hart.DoCommand(uart, longAddr, PubData.HartCmd.LoopMode, mHartDataBuf, 4, 2);
             return bRet;
         }
 
@@ -677,7 +677,7 @@ namespace ZentaNia
             bool bRet = false;
 
             mHartDataBuf[0] = PubData.Param.pressUnit;
-            bRet = Hart.DoCommand(uart, longAddr, 44, mHartDataBuf, 1, 2);
+            bRet = Hart.DoCommand(uart, longAddr, PubData.HartCmd.WrUnit, mHartDataBuf, 1, 2);
             return bRet;
         }
 
@@ -691,7 +691,7 @@ namespace ZentaNia
         {
             bool bRet = false;
             Hart.HART_PutFloat(mHartDataBuf, 0, fCurrent);
-            bRet = Hart.DoCommand(uart, longAddr, 45, mHartDataBuf, 4, 2);
+            bRet = Hart.DoCommand(uart, longAddr, PubData.HartCmd.Trim4mA, mHartDataBuf, 4, 2);
             return bRet;
         }
 
@@ -705,7 +705,7 @@ namespace ZentaNia
         {
             bool bRet = false;
             Hart.HART_PutFloat(mHartDataBuf, 0, fCurrent);
-            bRet = Hart.DoCommand(uart, longAddr, 46, mHartDataBuf, 4, 2);
+            bRet = Hart.DoCommand(uart, longAddr, PubData.HartCmd.Trim20mA, mHartDataBuf, 4, 2);
             return bRet;
         }
 
@@ -734,7 +734,7 @@ namespace ZentaNia
             mHartDataBuf[tempLen++] = PubData.Param.pressUnit;
             Hart.HART_PutFloat(mHartDataBuf, tempLen, fPress);
             tempLen += 4;
-            bRet = Hart.DoCommand(uart, longAddr, 130, mHartDataBuf, tempLen, 2);
+            bRet = Hart.DoCommand(uart, longAddr, PubData.HartCmd.TrimUpper, mHartDataBuf, tempLen, 2);
             return bRet;
         }
 
@@ -750,7 +750,7 @@ namespace ZentaNia
             mHartDataBuf[tempLen++] = PubData.Param.pressUnit;
             Hart.HART_PutFloat(mHartDataBuf, tempLen, fPress);
             tempLen += 4;
-            bRet = Hart.DoCommand(uart, longAddr, 131, mHartDataBuf, tempLen, 2);
+            bRet = Hart.DoCommand(uart, longAddr, PubData.HartCmd.TrimLower, mHartDataBuf, tempLen, 2);
             return bRet;
         }
 
@@ -898,7 +898,7 @@ namespace ZentaNia
                 // deviation*16. Hysteresis is recorded but does not affect the result.
                 // Written here, like the errors above, so the results workbook saved right after
                 // holds it.
-                if (Math.Round(Math.Abs(maxResult), 3) <= PubData.Param.deviation * 16)
+                if (Math.Round(Math.Abs(maxResult), Const.BIAS_POINT_NUM) <= PubData.Param.deviation * 16)
                 {
                     curRow["result"] = "OK";
                 }

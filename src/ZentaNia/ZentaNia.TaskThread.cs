@@ -290,9 +290,7 @@ namespace ZentaNia
                         mWorkInfo.ammeterErrCount++;
                         TaskError("", "读万用表失败。请确认COM口选择是否正确，且未被其他应用占用。", ref mWorkInfo.ammeterErrCount);
                     }
-                    // The poll period reuses the BAR_BTN_DUMMY_DEF_WIDTH value as milliseconds, so
-                    // changing that layout constant changes the sample rate.
-                    Thread.Sleep(BAR_BTN_DUMMY_DEF_WIDTH);
+                    Thread.Sleep(200);
                 }
                 else
                 {    // 当前状态为暂停或停止			
@@ -328,7 +326,7 @@ namespace ZentaNia
                         mWorkInfo.cpcErrCount++;
                         TaskError("", "读CPC失败。请确认COM口选择是否正确，且未被其他应用占用。", ref mWorkInfo.cpcErrCount);
                     }
-                    Thread.Sleep(BAR_BTN_DUMMY_DEF_WIDTH);
+                    Thread.Sleep(200);
                 }
                 else
                 {    // 当前状态为暂停或停止			
@@ -839,7 +837,7 @@ namespace ZentaNia
                 // 计算均值
                 float fAvCurrent = Common.CalcAvageValue(mWorkInfo.currents, mWorkInfo.totalCnt);
                 // Rounded to 3 decimals before comparing, matching the F3 log output.
-                float deviation = (float)Math.Round(Math.Abs(fAvCurrent - fTrimCurrent), 3);
+                float deviation = (float)Math.Round(Math.Abs(fAvCurrent - fTrimCurrent), Const.BIAS_POINT_NUM);
                 Log_AppendLog("微调后，电流误差：" + deviation.ToString("F3"));
                 // 比对每次微调后电流值误差值最接近预设电流值
                 if (deviation <= (PubData.Param.deviation * 16))

@@ -196,7 +196,7 @@ namespace ZentaNia
                                 mRunDir + mIniName);
                         }
                     }
-                    int localVersion = 4;
+                    int localVersion = SW_VER_CODE;
                     int netVersion = Profile.ReadIntValue(INI_VER_SECTION,
                         APP_VERCODE_KEY, mRunDir + mIniName_);
                     if (localVersion < netVersion)

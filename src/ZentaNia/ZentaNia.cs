@@ -541,10 +541,10 @@ namespace ZentaNia
 
             switch (barType)
             {
-                case 1:  //压力值
+                case Const.CELL_INDEX_PRESSURE:  //压力值
                     barStatusPres.Caption = barStr;
                     break;
-                case 2:  //电流值
+                case Const.CELL_INDEX_AMMETER:  //电流值
                     barStatusCurrent.Caption = barStr;
                     break;
                 case 3:  //HART地址
