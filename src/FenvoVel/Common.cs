@@ -76,27 +76,24 @@ namespace FenvoVel
         public static string COM_Bytes2String(byte[] data, int length)
         {
             StringBuilder sb = new System.Text.StringBuilder(length * 2);
-            string string1;
 
             for (int i = 0; i < length; i++)
             {
                 sb.AppendFormat("{0:X2} ", data[i]);
             }
             // Format this value to "string"
-            string1 = string.Format("{0}", sb);
-            return string1;
+            return string.Format("{0}", sb);
         }
 
         //把从Excel得到的byte[]转换成string
         public static string COM_ByteStr2String(string data)
         {
             string rtnstr = "";
-            int j, cnt = 0;
+            int j;
             byte tbyte = 0;
             byte[] tbuf = new byte[data.Length / 2 + 1];
             int k = 0;
 
-            cnt = 0;
             j = 0;
             for (int i = 0; i < data.Length; i++)
             {

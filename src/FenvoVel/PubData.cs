@@ -118,8 +118,8 @@ namespace FenvoVel
             /// Array lengths are fixed from FACTORY_TEST_PRESS_NUM when the class initializes, so
             /// changing that field later does not resize these arrays.
             /// </summary>
-            public static float[] testPoint = new float[(int)PubData.FACTORY_TEST_PRESS_NUM];
-            public static float[] current = new float[(int)PubData.FACTORY_TEST_PRESS_NUM];
+            public static float[] testPoint = new float[PubData.FACTORY_TEST_PRESS_NUM];
+            public static float[] current = new float[PubData.FACTORY_TEST_PRESS_NUM];
             public static bool writeParam;
             public static bool trim4mA;
             public static bool trim20mA;
@@ -132,7 +132,7 @@ namespace FenvoVel
             /// <summary>
             /// One slot per device, sized once from DEVICE_MAX_NUM.
             /// </summary>
-            public static string[] tags = new string[(int)PubData.DEVICE_MAX_NUM];
+            public static string[] tags = new string[PubData.DEVICE_MAX_NUM];
             public static int retryNum;
         }
 

@@ -25,19 +25,19 @@ namespace FenvoVel
                 // using: released on a failure too, or the connections run out and later checks hang
                 using HttpWebResponse HttpWebResponseObj = (HttpWebResponse)HttpWebRequestObj.GetResponse();
                 // 获取远程文件数据流
-                Stream Stream1 = HttpWebResponseObj.GetResponseStream();
+                Stream remoteStream = HttpWebResponseObj.GetResponseStream();
                 // 创建本地文件数据流
-                using Stream Stream2 = new FileStream(saveFile, FileMode.Create);
+                using Stream localStream = new FileStream(saveFile, FileMode.Create);
 
-                int ReadLength = Stream1.Read(ReadBuffer, 0, ReadBuffer.Length);
+                int ReadLength = remoteStream.Read(ReadBuffer, 0, ReadBuffer.Length);
                 while (ReadLength > 0)
                 {
                     Application.DoEvents();
-                    Stream2.Write(ReadBuffer, 0, ReadLength);
-                    ReadLength = Stream1.Read(ReadBuffer, 0, ReadBuffer.Length);
+                    localStream.Write(ReadBuffer, 0, ReadLength);
+                    ReadLength = remoteStream.Read(ReadBuffer, 0, ReadBuffer.Length);
                 }
-                Stream2.Close();
-                Stream1.Close();
+                localStream.Close();
+                remoteStream.Close();
                 return true;
             }
             catch

@@ -20,15 +20,15 @@ namespace FenvoVel
         /// Parser states, in the order the bytes arrive: preambles, delimiter, address, command,
         /// byte count, two status bytes (responses only), data, checksum.
         /// </summary>
-        private const byte HART_IO_IDLE = (byte)0;
-        private const byte HART_WAIT_NEXT_PREAMBLE = (byte)1;
-        private const byte HART_WAIT_DELIMETER = (byte)2;
-        private const byte HART_WAIT_ADDRESS = (byte)3;
-        private const byte HART_WAIT_CMD_NO = (byte)4;
-        private const byte HART_WAIT_LEN = (byte)5;
-        private const byte HART_WAIT_RESP_CODE = (byte)6;
-        private const byte HART_WAIT_DATA = (byte)7;
-        private const byte HART_WAIT_CHK = (byte)8;
+        private const byte HART_IO_IDLE = 0;
+        private const byte HART_WAIT_NEXT_PREAMBLE = 1;
+        private const byte HART_WAIT_DELIMETER = 2;
+        private const byte HART_WAIT_ADDRESS = 3;
+        private const byte HART_WAIT_CMD_NO = 4;
+        private const byte HART_WAIT_LEN = 5;
+        private const byte HART_WAIT_RESP_CODE = 6;
+        private const byte HART_WAIT_DATA = 7;
+        private const byte HART_WAIT_CHK = 8;
         public const byte ERROR_NONE = 0;
         public const byte ERROR_UART_BAD = 1;
         public const byte ERROR_DEVICE_BAD = 2;

@@ -140,7 +140,6 @@ namespace ZentaNia
             ISheet pISheet;
             IRow pIRowHead;
             IRow pIRowData;
-            Common pCommon = new Common();
 
             try
             {

@@ -76,7 +76,7 @@ namespace ZentaNia
                     threadId = Process.GetProcessById(processes[0].Id).Threads[0].Id;
                 // Posted to the other process's first thread; its message filter must watch for
                 // this same message number.
-                PostThreadMessage(threadId, (uint)0xCBD0, IntPtr.Zero, IntPtr.Zero);
+                PostThreadMessage(threadId, 0xCBD0, IntPtr.Zero, IntPtr.Zero);
             }
         }
 

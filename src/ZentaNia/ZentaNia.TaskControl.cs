@@ -134,7 +134,6 @@ namespace ZentaNia
         private void TestDataTableInit()
         {
             int idx;
-            string strDate = DateTime.Now.ToString("yyyyMMdd", System.Globalization.DateTimeFormatInfo.InvariantInfo);
 
             mTestDataTable.Rows.Clear();
             for (idx = 1; idx <= FenvoVel.PubData.deviceNum; idx++)
