@@ -92,10 +92,10 @@ namespace Tests
             {
                 byte code = PubData.GetUnitValue(i);
                 Assert.Equal(i, PubData.GetUnitSelectIdx(code));
-                Assert.NotEqual("", PubData.GetUintString(code));
+                Assert.NotEqual("", PubData.GetUnitString(code));
             }
-            Assert.Equal("kPa", PubData.GetUintString(12));
-            Assert.Equal("", PubData.GetUintString(200));
+            Assert.Equal("kPa", PubData.GetUnitString(12));
+            Assert.Equal("", PubData.GetUnitString(200));
             Assert.Equal(0, PubData.GetUnitValue(-1));
         }
 

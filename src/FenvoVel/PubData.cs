@@ -152,7 +152,7 @@ namespace FenvoVel
         /// <summary>
         /// Maps a unit code to its display text, such as 12 to "kPa".
         /// </summary>
-        public static string GetUintString(byte unitVal)
+        public static string GetUnitString(byte unitVal)
         {
             // This table, the one in GetUnitValue and the one in GetUnitSelectIdx must keep the
             // same order as strUnit, because a combo-box index maps to a code by position. An

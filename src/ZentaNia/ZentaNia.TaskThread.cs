@@ -244,8 +244,8 @@ namespace ZentaNia
                     // with a beep about every 2.5 seconds until the user acts.
                     if (mTaskError && (mWorkInfo.curState == WORK_STATUS_PAUSE))
                     {
-                        // The last flag turns the alarm output on and line 221 turns it off again.
-                        // All other flags stay the same.
+                        // The last flag turns the alarm output on and the second call turns it off
+                        // again. All other flags stay the same.
                         CtrlBoard.SetAlarmLedStatus(PubData.DevUart.chCtrl, PubData.DevType.chCtrl, true, false, false, true);
                         Thread.Sleep(500);
                         Beep(2047, 1000);
