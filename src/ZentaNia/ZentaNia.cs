@@ -577,7 +577,7 @@ namespace ZentaNia
             ChangeControlsStatus(mWorkInfo.curState);
         }
 
-        public void Log_AppendLog1(string logStr, bool show = true)
+        public void Log_WriteLine(string logStr, bool show = true)
         {
             FenvoVel.Log.Write(logStr, FenvoVel.MsgType.Information);
             if (show == true && log != null)
@@ -604,11 +604,11 @@ namespace ZentaNia
             {
                 // The formatted line, not the raw text, is handed across threads, so the timestamp
                 // records when the event happened, not when the UI thread got to it.
-                BeginInvoke(new AppendLogDelegate(Log_AppendLog1), new object[] { output, show });
+                BeginInvoke(new AppendLogDelegate(Log_WriteLine), new object[] { output, show });
             }
             else
             {
-                Log_AppendLog1(output, show);
+                Log_WriteLine(output, show);
             }
         }
 
